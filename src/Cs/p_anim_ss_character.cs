@@ -381,7 +381,7 @@ public class s_AStar_Unit : MonoBehaviour
 
         if (gridBig != null)
         {
-            nodeBig = gridBig.GetNode(transform.position);
+            nodeBig = gridBig.GetNode(transform.position, true);
         }
 
         // Zombie
@@ -771,7 +771,7 @@ public class s_AStar_Unit : MonoBehaviour
                             {
                                 Instantiate(plus6Visual, transform.position, Quaternion.identity);
                             }
-                            BroadcastMessage("ContWounded");
+                            mobControl.economyManager.BroadcastMessage("ContWounded");
                         }
                     }
                 }
@@ -818,7 +818,7 @@ public class s_AStar_Unit : MonoBehaviour
             }
             else
             {
-                BroadcastMessage("SafehouseKillCont");
+                mobControl.economyManager.BroadcastMessage("SafehouseKillCont");
             }
         }
     }
@@ -842,7 +842,7 @@ public class s_AStar_Unit : MonoBehaviour
                 {
                     Instantiate(plus3Visual, transform.position, Quaternion.identity);
                 }
-                BroadcastMessage("ContPickup");
+                mobControl.economyManager.BroadcastMessage("ContPickup");
             }
         }
     }
@@ -864,7 +864,7 @@ public class s_AStar_Unit : MonoBehaviour
                 {
                     Instantiate(plus3Visual, transform.position, Quaternion.identity);
                 }
-                BroadcastMessage("ContPickup");
+                mobControl.economyManager.BroadcastMessage("ContPickup");
             }
         }
     }

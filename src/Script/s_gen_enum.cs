@@ -37,7 +37,7 @@ public enum ButtonType
 public enum ButtonActive
 {
     None, CamPlacement, HealthPlacement, WeaponPlacement,
-    RoadblockPlacement, BillboardPlacement
+    RoadblockPlacement, BillboardPlacement, ZombieTarget
 
 }
 

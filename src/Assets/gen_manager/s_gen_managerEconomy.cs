@@ -262,12 +262,14 @@ public class s_gen_managerEconomy : MonoBehaviour {
 	public void ContOnCam() {
 		if (!isContestantOnCam) {			
 			isContestantOnCam = true;
+			StartCoroutine(ContestantOnCam());
 		}	
 	}
 	
 	public void ContOnCamBB() {
 		if (!isContestantOnCam) {			
 			isContestantOnCam = true;
+			StartCoroutine(ContestantOnCamBillboard());
 		}
 	}
 	

@@ -2,7 +2,6 @@ using System.Diagnostics;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using JsonFx.Json;
 
 public class s_AStar_Grid : MonoBehaviour
 {

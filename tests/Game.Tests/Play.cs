@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as Play does, from a fresh save folder, with the game's static state as a new run has it.
+public static class Play
+{
+	public static string Start(int seed = 1)
+	{
+		s_gen_saveData.ClearData();
+		s_gen_saveData.isGameEnded = false;
+		s_gen_managerGame.isShowtime = false;
+		s_AStar_Input.buttonActive = ButtonActive.None;
+		s_AStar_Input.isPause = false;
+		s_AStar_Input.isMiniMapView = false;
+		s_menu_introManager.menuState = MenuState.Intro;
+		s_LevelObjectList.Clear();
+		string dir = Path.Combine(Path.GetTempPath(), "lateshow-tests", Guid.NewGuid().ToString("N"));
+		Engine.Output = line => { };
+		Host.Start(dir, seed);
+		Host.Wait(2.5f);
+		return dir;
+	}
+
+	public static T Find<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
+
+	public static string Text(string name) { return Host.Find(name).GetComponent<TextMesh>().text; }
+
+	public static void NoErrors() { Assert.Empty(Engine.Errors); }
+}
