@@ -1,0 +1,77 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The boot scene, the menu's buttons and the saved progress, played through the host.
+public class MenuTests
+{
+	static void SkipIntro()
+	{
+		Host.TapAt(512, 384);
+		Host.Wait(2f);
+	}
+
+	[Fact]
+	public void BootLoadsTheMenuAndQuitWritesTheSave()
+	{
+		string dir = Play.Start();
+		Assert.Equal((int)LevelOrder.Game, Application.loadedLevel);
+		Host.Quit();
+		Assert.True(Engine.HasQuit);
+		Assert.Contains("lvl_01_Unlocked:False", File.ReadAllText(Path.Combine(dir, "save", "TLSTestData.txt")));
+		string log = Directory.GetFiles(Path.Combine(dir, "save"), "TLSTestSession*.txt")[0];
+		Assert.Contains("Lvl 1 Was Loaded", File.ReadAllText(log));
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void MenuButtonsChangeTheMenuStateAndLoadTheChosenScene()
+	{
+		Play.Start();
+		SkipIntro();
+		Assert.Equal(MenuState.MainMenu, s_menu_introManager.menuState);
+		Assert.True(Host.Tap("btn_EpisodeSelect"));
+		Host.Wait(2f);
+		Assert.Equal(MenuState.EpSelect, s_menu_introManager.menuState);
+		Assert.True(Host.Tap("btn_Episode1"));
+		Assert.Equal(MenuState.Lvl01Pre, s_menu_introManager.menuState);
+
+		// a new save: episode 1 is locked until the tutorials are done
+		Assert.True(Host.Tap("btn_Play1"));
+		Host.Wait(0.5f);
+		Assert.Equal((int)LevelOrder.Game, Application.loadedLevel);
+
+		Host.Tap("btn_Back1");
+		Host.Wait(1f);
+		SkipIntro();
+		Host.Tap("btn_EpisodeSelect");
+		Host.Wait(2f);
+		Assert.True(Host.Tap("btn_Tutorial1"));
+		Host.Wait(0.5f);
+		Assert.Equal((int)LevelOrder.Tutorial_01, Application.loadedLevel);
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void SavedProgressIsReadAtTheNextStart()
+	{
+		string dir = Play.Start();
+		s_gen_saveData.lvl_08_TuteComplete = true;
+		s_gen_saveData.lvl_01_Complete = true;
+		s_gen_saveData.lvl_01_BestScore = 4321;
+		Host.Quit();
+
+		s_gen_saveData.ClearData();
+		Engine.Reset();
+		Host.Start(dir, 1);
+		Host.Wait(2.5f);
+		SkipIntro();
+		Host.Tap("btn_EpisodeSelect");
+		Host.Wait(2f);
+		Host.Tap("btn_Episode1");
+		Assert.Equal("Best Score : $4321", Play.Text("lvl01_BestScore"));
+		Assert.True(Host.Tap("btn_Play1"));
+		Host.Wait(0.5f);
+		Assert.Equal((int)LevelOrder.Level_01, Application.loadedLevel);
+	}
+}
