@@ -120,13 +120,16 @@ namespace UnityEngine
 		List<Particle> particles = new List<Particle>();
 		bool playing;
 
+		public int maxParticles = 1000;
+
 		public bool isPlaying { get { return playing; } }
 		public int particleCount { get { return particles.Count; } }
 		public void Play() { playing = true; }
 		public void Stop() { playing = false; }
+		// emits no more than the system can hold
 		public void Emit(int count)
 		{
-			for (int i = 0; i < count; i++)
+			for (int i = 0; i < count && particles.Count < maxParticles; i++)
 				particles.Add(new Particle { position = transform.position, size = 1f, lifetime = 1f, color = Color.white });
 		}
 		public int GetParticles(Particle[] output)

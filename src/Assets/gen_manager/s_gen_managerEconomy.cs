@@ -241,7 +241,7 @@ public class s_gen_managerEconomy : MonoBehaviour {
 	private void OnDisable() {
 		s_gen_saveData.ratings = currentRatings;
 		s_gen_saveData.income = currentBudget;
-		s_gen_saveData.timeRemaining = episodeTime - currentTime;
+		s_gen_saveData.timeRemaining = currentTime;
 		
 		s_gen_saveData.LogEvent("Final Economy : Budget = " + currentBudget.ToString() + " Ratings = " + currentRatings.ToString());
 	}
