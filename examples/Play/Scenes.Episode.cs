@@ -222,6 +222,7 @@ public static partial class Scenes
 		unit.gridBig = grid;
 		unit.contestantHealth = 20;   // wounded at 10 or less, after a medkit below 10 (s_ep4_tuteManager wounds with 5)
 		unit.zombieHealth = 3;        // three blows of a bat, or three rounds
+		unit.rotSpeed = contestant ? 8f : unit.rotSpeed;   // turns fast enough to stop on a pickup's node
 		unit.bloodSpray = blood;
 
 		GameObject model = Kit.Obj("model", go.transform, position);
