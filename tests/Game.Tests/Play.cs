@@ -26,6 +26,14 @@ public static class Play
 		return dir;
 	}
 
+	// the scene of a build index, loaded the way the game's buttons load it
+	public static void Load(LevelOrder level)
+	{
+		Application.LoadLevel((int)level);
+		Host.Frame();
+		Host.Frame();
+	}
+
 	public static T Find<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
 
 	public static string Text(string name) { return Host.Find(name).GetComponent<TextMesh>().text; }
