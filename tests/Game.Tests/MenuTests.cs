@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -11,12 +12,31 @@ public class MenuTests
 		Host.Wait(2f);
 	}
 
+	// Play as a person runs it: typed commands in, the loads and texts out, the save written on quit
 	[Fact]
-	public void BootLoadsTheMenuAndQuitWritesTheSave()
+	public void PlayRunsTypedCommandsAndWritesTheSaveOnQuit()
 	{
-		string dir = Play.Start();
-		Assert.Equal((int)LevelOrder.Game, Application.loadedLevel);
-		Host.Quit();
+		string dir = Path.Combine(Path.GetTempPath(), "lateshow-tests", Guid.NewGuid().ToString("N"));
+		StringWriter output = new StringWriter();
+		TextReader input = Console.In;
+		TextWriter screen = Console.Out;
+		Console.SetIn(new StringReader("wait 3\ntap 512 384\nwait 2\nshow\ntap btn_EpisodeSelect\nwait 2\nshow\nquit\n"));
+		Console.SetOut(output);
+		try
+		{
+			Play.Start();
+			Engine.Output = Console.WriteLine;
+			Program.Main(new[] { "--data", dir, "--seed", "3" });
+		}
+		finally
+		{
+			Console.SetIn(input);
+			Console.SetOut(screen);
+		}
+		string printed = output.ToString();
+		Assert.Contains("Loaded level 1", printed);
+		Assert.Contains("btn_EpisodeSelect: Episode Select", printed);
+		Assert.Contains("btn_Episode1: Episode 1", printed);
 		Assert.True(Engine.HasQuit);
 		Assert.Contains("lvl_01_Unlocked:False", File.ReadAllText(Path.Combine(dir, "save", "TLSTestData.txt")));
 		string log = Directory.GetFiles(Path.Combine(dir, "save"), "TLSTestSession*.txt")[0];
