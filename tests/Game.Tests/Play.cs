@@ -34,6 +34,20 @@ public static class Play
 		Host.Frame();
 	}
 
+	// runs frames until the condition holds or the seconds of game time pass; whether it holds
+	public static bool Until(Func<bool> condition, float seconds)
+	{
+		for (int i = 0; i < Mathf.RoundToInt(seconds / Host.Step) && !condition(); i++) Host.Frame();
+		return condition();
+	}
+
+	// the show goes live and its opening (flashes and static) is over
+	public static void Showtime()
+	{
+		Assert.True(Host.Tap("btn_Showtime"));
+		Assert.True(Until(() => Host.Find("btn_Gate") != null, 2f));
+	}
+
 	public static T Find<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
 
 	public static string Text(string name) { return Host.Find(name).GetComponent<TextMesh>().text; }

@@ -137,7 +137,11 @@ public class s_Button : MonoBehaviour
 			s_AStar_Input.buttonActive = ButtonActive.CamPlacement;
 			break;
 		case ButtonType.PreRoadblockPlacement:
-			s_AStar_Input.buttonActive = ButtonActive.RoadblockPlacement;
+			// s_AStar_Input places one a tap and leaves the mode after the last
+			if(GameObject.Find("p_gen_managerEconomy").GetComponent<s_gen_managerEconomy>().episodeRoadblocks > 0)
+			{
+				s_AStar_Input.buttonActive = ButtonActive.RoadblockPlacement;
+			}
 			break;
 		case ButtonType.PreBillboard: case ButtonType.ShowBillboardPlacement:
 			s_AStar_Input.buttonActive = ButtonActive.BillboardPlacement;
