@@ -447,9 +447,11 @@ public static partial class Scenes
 
 		set.menuButton = GuiButton(set, "btn_Menu", ButtonType.PreMenu, gui.transform, 990, 734);
 
-		// the contestants' panels, right side. s_gen_managerGame.StartShow activates each one, takes its texts and
-		// deactivates it again (GetComponentsInChildren finds only active objects, so their parent stays active)
-		GameObject contHud = Kit.Obj("HUD_Contestants", gui.transform, gui.transform.position);
+		// the contestants' panels, right side, in the camera border that s_AStar_Input shows every frame of the live
+		// view. s_gen_managerGame.StartShow activates each one, takes its texts (GetComponentsInChildren finds only
+		// active objects: the border is up by then, the showtime animation being off) and deactivates it again
+		set.camBorder = GuiPanel("CamBorder", gui.transform);
+		GameObject contHud = Kit.Obj("HUD_Contestants", set.camBorder.transform, gui.transform.position);
 		set.contestantHud = new GameObject[4];
 		for (int c = 0; c < 4; c++)
 		{
@@ -474,7 +476,6 @@ public static partial class Scenes
 		Transform lerpTarget = Kit.Obj("lerpTarget", timerBar.transform, barStart.position).transform;
 
 		// the showtime animation: flashes, static, a volume that swallows taps meanwhile
-		set.camBorder = GuiPanel("CamBorder", gui.transform);
 		set.staticScreen = GuiPanel("StaticScreen", gui.transform);
 		set.flash1 = GuiPanel("Flash1", gui.transform);
 		set.flash2 = GuiPanel("Flash2", gui.transform);
@@ -647,7 +648,7 @@ public static partial class Scenes
 		game.inputs = set.input;
 		game.contestantCount = v.contestants;
 		game.contestantText = set.contestantHud;
-		game.isRandomContPlacement = false;
+		game.isRandomContPlacement = true;
 		game.isShowtimeAnim = true;
 		game.showtimeFlashSpeed = 0.15f;
 		game.showtimeStaticSpeed = 0.1f;
