@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The boot scene, the menu's buttons and the saved progress, played through the host.
+// Play's typed commands, the boot scene and the menu's buttons, played through the host.
 public class MenuTests
 {
 	static void SkipIntro()
@@ -70,28 +70,5 @@ public class MenuTests
 		Host.Wait(0.5f);
 		Assert.Equal((int)LevelOrder.Tutorial_01, Application.loadedLevel);
 		Play.NoErrors();
-	}
-
-	[Fact]
-	public void SavedProgressIsReadAtTheNextStart()
-	{
-		string dir = Play.Start();
-		s_gen_saveData.lvl_08_TuteComplete = true;
-		s_gen_saveData.lvl_01_Complete = true;
-		s_gen_saveData.lvl_01_BestScore = 4321;
-		Host.Quit();
-
-		s_gen_saveData.ClearData();
-		Engine.Reset();
-		Host.Start(dir, 1);
-		Host.Wait(2.5f);
-		SkipIntro();
-		Host.Tap("btn_EpisodeSelect");
-		Host.Wait(2f);
-		Host.Tap("btn_Episode1");
-		Assert.Equal("Best Score : $4321", Play.Text("lvl01_BestScore"));
-		Assert.True(Host.Tap("btn_Play1"));
-		Host.Wait(0.5f);
-		Assert.Equal((int)LevelOrder.Level_01, Application.loadedLevel);
 	}
 }

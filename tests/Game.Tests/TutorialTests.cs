@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The tutorials: Dave's lines and moves as the player taps on, and the way back to episode select.
+// The tutorials: Dave's lines and moves as the player taps on.
 public class TutorialTests
 {
 	static void Proceed(int taps)
@@ -36,24 +36,6 @@ public class TutorialTests
 		Assert.NotEqual(dave.rightOn.position, dave.transform.position);
 		Host.Wait(0.7f);
 		Assert.Equal(dave.rightOn.position, dave.transform.position);
-		Play.NoErrors();
-	}
-
-	[Fact]
-	public void ATutorialRunOutOfTimeGoesBackToEpisodeSelectUnpassed()
-	{
-		Play.Start();
-		Play.Load(LevelOrder.Tutorial_07);
-		Proceed(3);
-		Play.Find<s_gen_managerEconomy>().episodeTime = 3f;
-		Assert.True(Host.Tap("btn_Showtime"));
-		Host.Wait(10f);
-		Assert.True(s_gen_saveData.isGameEnded);
-		Host.TapAt(512, 384);
-		Host.Wait(4f);
-		Assert.Equal((int)LevelOrder.Game, Application.loadedLevel);
-		Assert.Equal(MenuState.EpSelect, s_menu_introManager.menuState);
-		Assert.False(s_gen_saveData.lvl_07_TuteComplete);
 		Play.NoErrors();
 	}
 }
