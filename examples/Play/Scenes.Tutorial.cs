@@ -437,7 +437,7 @@ public static partial class Scenes
 		m.contestantMob = set.contestants;
 	}
 
-	// ---------------------------------------------------------------- 5: a head start (clicks, no tap-to-proceed)
+	// ---------------------------------------------------------------- s_ep5_tuteManager, tutorial 6: a head start (clicks)
 
 	// s_ep5_tuteManager reads clicks (Mouse0), not Proceed: its blocking layer is up while Dave talks, and
 	// "btn_TapToProceed" is on it, so the same tap name serves. Taps: btn_TapToProceed x5, then the episode as usual
@@ -462,7 +462,7 @@ public static partial class Scenes
 		m.contestantMob = set.contestants;
 	}
 
-	// ---------------------------------------------------------------- 6: firearms
+	// ---------------------------------------------------------------- s_ep6_tuteManager, tutorial 5: firearms
 
 	// Taps: btn_TapToProceed x2, (the firearms jingle) btn_TapToProceed, set up, btn_Showtime, (6.35 s)
 	// btn_TapToProceed x4, btn_Weapon, a tap on the set near the contestants, (the ammunition is picked up)
