@@ -160,6 +160,8 @@ namespace UnityEngine
 			finally { building = false; }
 			List<GameObject> created = objects.Skip(first).ToList();
 
+			// the new scene's Awake, then its Start, then OnLevelWasLoaded to every object (the scripts that carry a
+			// state into the menu across a load set it there, after the menu's Start)
 			foreach (GameObject go in created)
 				if (!go.isDestroyed && go.activeInHierarchy) Activated(go);
 			foreach (GameObject go in created)
