@@ -222,7 +222,6 @@ public static partial class Scenes
 		unit.gridBig = grid;
 		unit.contestantHealth = 20;   // wounded at 10 or less, after a medkit below 10 (s_ep4_tuteManager wounds with 5)
 		unit.zombieHealth = 3;        // three blows of a bat, or three rounds
-		unit.rotSpeed = contestant ? 8f : unit.rotSpeed;   // turns fast enough to stop on a pickup's node
 		unit.bloodSpray = blood;
 
 		GameObject model = Kit.Obj("model", go.transform, position);
@@ -234,6 +233,7 @@ public static partial class Scenes
 		AudioSource source = Kit.Audio(sfx);
 		if (contestant)
 		{
+			unit.rotSpeed = 8f;   // turns fast enough to stop on a pickup's node
 			Transform t = model.transform;
 			foreach (string bone in new[] { "torso_ctrl", "waist_ctrl", "torso_bone", "r_bone_shoulder", "r_bone_forearm" })
 				t = Kit.Obj(bone, t, position).transform;
@@ -448,8 +448,9 @@ public static partial class Scenes
 		set.menuButton = GuiButton(set, "btn_Menu", ButtonType.PreMenu, gui.transform, 990, 734);
 
 		// the contestants' panels, right side, in the camera border that s_AStar_Input shows every frame of the live
-		// view. s_gen_managerGame.StartShow activates each one, takes its texts (GetComponentsInChildren finds only
-		// active objects: the border is up by then, the showtime animation being off) and deactivates it again
+		// view. s_gen_managerGame.StartShow activates each one, takes its texts and deactivates it again; as
+		// GetComponentsInChildren finds only active objects, that must happen once the border is up: after the random
+		// spawn's path search (isRandomContPlacement), a frame or more into the show
 		set.camBorder = GuiPanel("CamBorder", gui.transform);
 		GameObject contHud = Kit.Obj("HUD_Contestants", set.camBorder.transform, gui.transform.position);
 		set.contestantHud = new GameObject[4];

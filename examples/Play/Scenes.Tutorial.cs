@@ -134,11 +134,15 @@ public static partial class Scenes
 		return path.transform;
 	}
 
-	// the contestants stand at those grid nodes when the scene starts
+	// the contestants stand at those grid nodes when the scene starts and stay there at showtime (no random spawn);
+	// their panels are wired here, as the game manager finds the panels' texts only after a random spawn
 	static void PlaceContestants(EpisodeSet set, params Vector2[] nodes)
 	{
+		set.game.isRandomContPlacement = false;
 		for (int i = 0; i < set.contestantUnits.Count && i < nodes.Length; i++)
 			set.contestantUnits[i].transform.position = Node(nodes[i].x, nodes[i].y, 1f);
+		for (int i = 0; i < set.contestantUnits.Count; i++)
+			WireContestantHud(set, i, set.contestantUnits[i]);
 	}
 
 	// tutorials 1 and 2: their contestants walk the "_TutePath" and pay nothing on camera
@@ -195,7 +199,6 @@ public static partial class Scenes
 		empty.mob = new List<s_AStar_Unit>();
 		empty.isTuteContestantMob = true;
 		set.game.contestantMob = empty;
-		WireContestantHud(set, 0, set.contestantUnits[0]);
 		set.game.contestantText = new[] { set.contestantHud[1], set.contestantHud[2], set.contestantHud[3] };
 
 		// no TimeUp in this manager: the show has no end at dawn
