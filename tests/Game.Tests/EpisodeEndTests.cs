@@ -59,7 +59,7 @@ public class EpisodeEndTests
 	{
 		string dir = Play.Start();
 		Episode ep = Episode.Open(LevelOrder.Level_01);
-		ep.PlaceKeyCam("cam2");
+		Play.PlaceKeyCam("cam2");
 		ep.StartShow();
 		Host.Wait(1f);
 		ep.Kill(0);
@@ -99,7 +99,7 @@ public class EpisodeEndTests
 		Engine.Reset();
 		Host.Start(dir, 1);
 		Host.Wait(2.5f);
-		ToEpisodeSelect();
+		Play.ToEpisodeSelect();
 		Assert.NotNull(Host.Find("ep01_Achievement2"));
 		Assert.True(Host.Tap("btn_Episode1"));
 		Assert.Equal("Best Score : $" + total, Play.Text("lvl01_BestScore"));
@@ -108,7 +108,7 @@ public class EpisodeEndTests
 		Assert.Null(Host.Find("lvl01_Achievement1"));
 		Assert.True(Host.Tap("btn_Back1"));
 		Host.Wait(1f);
-		ToEpisodeSelect();
+		Play.ToEpisodeSelect();
 		Assert.True(Host.Tap("btn_Episode2"));
 		Assert.True(Host.Tap("btn_Play2"));
 		Host.Wait(0.5f);
@@ -241,17 +241,17 @@ public class EpisodeEndTests
 
 		// episode 1: exactly one key camera placed
 		Episode ep = Episode.Open(LevelOrder.Level_01);
-		ep.PlaceKeyCam("cam2");
+		Play.PlaceKeyCam("cam2");
 		Assert.True(ep.Judge().goal2);
 
 		ep = Episode.Open(LevelOrder.Level_01);
-		ep.PlaceKeyCam("cam2");
-		ep.PlaceKeyCam("cam3");
+		Play.PlaceKeyCam("cam2");
+		Play.PlaceKeyCam("cam3");
 		Assert.False(ep.Judge().goal2);
 
 		// episode 2: a contestant killed off camera (the key camera sees where they start)
 		ep = Episode.Open(LevelOrder.Level_02, 60f);
-		ep.PlaceKeyCam("cam2");
+		Play.PlaceKeyCam("cam2");
 		ep.StartShow();
 		Host.Wait(0.5f);
 		Assert.True(ep.units[0].nodeBig.isVisableByCam);
@@ -282,7 +282,7 @@ public class EpisodeEndTests
 
 		// and with the four key cameras where they walk, once the cameras have seen them for 60 s
 		ep = Episode.Open(LevelOrder.Level_05, 150f);
-		foreach (string cam in new[] { "cam2", "cam6", "cam3", "cam5" }) ep.PlaceKeyCam(cam);
+		foreach (string cam in new[] { "cam2", "cam6", "cam3", "cam5" }) Play.PlaceKeyCam(cam);
 		ep.StartShow();
 		float onCam = 0f;
 		for (int i = 0; i < 140 / Host.Step && onCam < 61f; i++)
@@ -395,15 +395,6 @@ public class EpisodeEndTests
 		public bool main, goal1, goal2, goal3;
 	}
 
-	// from the menu's intro (skipped by a tap) to episode select
-	static void ToEpisodeSelect()
-	{
-		Host.TapAt(512, 384);
-		Host.Wait(2f);
-		Assert.True(Host.Tap("btn_EpisodeSelect"));
-		Host.Wait(2f);
-	}
-
 	// An episode loaded as its Play button loads it
 	class Episode
 	{
@@ -436,12 +427,6 @@ public class EpisodeEndTests
 		}
 
 		static bool judged;
-
-		public void PlaceKeyCam(string ghost)
-		{
-			Assert.True(Host.Tap("btn_KeyCam"));
-			Assert.True(Host.Tap(ghost));
-		}
 
 		public void StartShow()
 		{

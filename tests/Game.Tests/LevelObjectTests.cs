@@ -12,13 +12,6 @@ public class LevelObjectTests
 
 	static s_PlaceCam Cam(string name) { return Engine.SceneObjects.First(go => go.name == name).GetComponent<s_PlaceCam>(); }
 
-	static void PlaceKeyCam(string ghost)
-	{
-		Assert.True(Host.Tap("btn_KeyCam"));
-		Assert.True(Host.Tap(ghost));
-		Host.Frame();
-	}
-
 	// the grid's path between two nodes, as the mobs ask for it: the grid indices of its nodes
 	static List<Vector2> Path(s_AStar_Grid grid, Vector3 from, Vector3 to)
 	{
@@ -37,7 +30,7 @@ public class LevelObjectTests
 		Play.Load(LevelOrder.Level_01);
 		Assert.Equal("3", Play.Text("txt_KeyCams"));
 
-		PlaceKeyCam("cam1");
+		Play.PlaceKeyCam("cam1");
 
 		s_PlaceCam cam = Cam("cam1");
 		Assert.True(cam.isPlaced);
@@ -61,13 +54,13 @@ public class LevelObjectTests
 	{
 		Play.Start();
 		Play.Load(LevelOrder.Level_01);
-		PlaceKeyCam("cam1");
-		PlaceKeyCam("cam2");
-		PlaceKeyCam("cam3");
+		Play.PlaceKeyCam("cam1");
+		Play.PlaceKeyCam("cam2");
+		Play.PlaceKeyCam("cam3");
 		Assert.Equal("0", Play.Text("txt_KeyCams"));
 
 		// none left: a ghost tapped in the placement mode stays a ghost
-		PlaceKeyCam("cam4");
+		Play.PlaceKeyCam("cam4");
 		Assert.False(Cam("cam4").isPlaced);
 		Assert.Equal("0", Play.Text("txt_KeyCams"));
 
@@ -82,7 +75,7 @@ public class LevelObjectTests
 		Assert.All(seen, n => Assert.False(n.isVisableByCam));
 		Assert.True(Cam("cam2").isPlaced);
 
-		PlaceKeyCam("cam4");
+		Play.PlaceKeyCam("cam4");
 		Assert.True(Cam("cam4").isPlaced);
 		Assert.Equal("0", Play.Text("txt_KeyCams"));
 		Play.NoErrors();
@@ -188,7 +181,7 @@ public class LevelObjectTests
 	{
 		Play.Start();
 		Play.Load(LevelOrder.Level_01);
-		PlaceKeyCam("cam2");   // on camera the pickup pays the show (ContPickup)
+		Play.PlaceKeyCam("cam2");   // on camera the pickup pays the show (ContPickup)
 		Play.Showtime();
 		s_AStar_Unit contestant = Host.Find("Contestant1").GetComponent<s_AStar_Unit>();
 		Assert.Equal("0 / 12", contestant.ammoText.text);
@@ -210,7 +203,7 @@ public class LevelObjectTests
 	{
 		Play.Start();
 		Play.Load(LevelOrder.Level_01);
-		PlaceKeyCam("cam2");   // on camera the wound and the pickup pay the show (ContWounded, ContPickup)
+		Play.PlaceKeyCam("cam2");   // on camera the wound and the pickup pay the show (ContWounded, ContPickup)
 		Play.Showtime();
 		s_AStar_Unit contestant = Host.Find("Contestant1").GetComponent<s_AStar_Unit>();
 		Assert.True(Host.Tap("Contestant1"));
@@ -238,7 +231,7 @@ public class LevelObjectTests
 	{
 		Play.Start();
 		Play.Load(LevelOrder.Level_01);
-		PlaceKeyCam("cam2");   // the south-west corner, where the contestant sets out
+		Play.PlaceKeyCam("cam2");   // the south-west corner, where the contestant sets out
 		Play.Showtime();
 		float start = Play.Find<s_gen_managerEconomy>().startingRatings;
 
@@ -283,7 +276,7 @@ public class LevelObjectTests
 	{
 		Play.Start();
 		Play.Load(LevelOrder.Level_01);
-		PlaceKeyCam("cam1");
+		Play.PlaceKeyCam("cam1");
 		Play.Showtime();
 		Assert.True(Host.Tap("btn_Weapon"));
 		Host.TapAt(512, 384);

@@ -6,12 +6,6 @@ using Xunit;
 // Play's typed commands, the boot scene and the menu's buttons, played through the host.
 public class MenuTests
 {
-	static void SkipIntro()
-	{
-		Host.TapAt(512, 384);
-		Host.Wait(2f);
-	}
-
 	// Play as a person runs it: typed commands in, the loads and texts out, the save written on quit
 	[Fact]
 	public void PlayRunsTypedCommandsAndWritesTheSaveOnQuit()
@@ -48,7 +42,7 @@ public class MenuTests
 	public void MenuButtonsChangeTheMenuStateAndLoadTheChosenScene()
 	{
 		Play.Start();
-		SkipIntro();
+		Play.SkipIntro();
 		Assert.Equal(MenuState.MainMenu, s_menu_introManager.menuState);
 		Assert.True(Host.Tap("btn_EpisodeSelect"));
 		Host.Wait(2f);
@@ -63,9 +57,7 @@ public class MenuTests
 
 		Host.Tap("btn_Back1");
 		Host.Wait(1f);
-		SkipIntro();
-		Host.Tap("btn_EpisodeSelect");
-		Host.Wait(2f);
+		Play.ToEpisodeSelect();
 		Assert.True(Host.Tap("btn_Tutorial1"));
 		Host.Wait(0.5f);
 		Assert.Equal((int)LevelOrder.Tutorial_01, Application.loadedLevel);

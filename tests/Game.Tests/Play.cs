@@ -48,6 +48,29 @@ public static class Play
 		Assert.True(Until(() => Host.Find("btn_Gate") != null, 2f));
 	}
 
+	// the menu's intro skipped by a tap
+	public static void SkipIntro()
+	{
+		Host.TapAt(512, 384);
+		Host.Wait(2f);
+	}
+
+	// from the menu's intro to episode select
+	public static void ToEpisodeSelect()
+	{
+		SkipIntro();
+		Assert.True(Host.Tap("btn_EpisodeSelect"));
+		Host.Wait(2f);
+	}
+
+	// a key camera placed on that ghost through the HUD
+	public static void PlaceKeyCam(string ghost)
+	{
+		Assert.True(Host.Tap("btn_KeyCam"));
+		Assert.True(Host.Tap(ghost));
+		Host.Frame();
+	}
+
 	public static T Find<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
 
 	public static string Text(string name) { return Host.Find(name).GetComponent<TextMesh>().text; }
