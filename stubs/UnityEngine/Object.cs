@@ -40,6 +40,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
 		public static Object FindObjectOfType(Type type) { return Engine.FindObjectOfType(type); }
+		public static Object[] FindObjectsOfType(Type type) { List<Object> found = new List<Object>(); foreach (Component c in Engine.All<Component>()) if (type.IsInstanceOfType(c)) found.Add(c); return found.ToArray(); }
 	}
 
 	public sealed class GameObject : Object

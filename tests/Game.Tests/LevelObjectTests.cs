@@ -245,6 +245,26 @@ public class LevelObjectTests
 	}
 
 	[Fact]
+	public void AContestantInViewOfAPlacedCameraAndAFacingBillboardRaisesTheRatingsMore()
+	{
+		Play.Start();
+		Play.Load(LevelOrder.Level_08);
+		Play.PlaceKeyCam("cam1");   // the plaza, where the contestants pass the billboards' streets
+		Assert.True(Host.Tap("btn_Billboard"));
+		Assert.True(Host.Tap("billboard2"));
+		Assert.True(Host.Tap("btn_Billboard"));
+		Assert.True(Host.Tap("billboard3"));
+		Play.Showtime();
+		s_gen_managerEconomy economy = Play.Find<s_gen_managerEconomy>();
+		s_gen_episodeEnd end = Play.Find<s_gen_episodeEnd>();
+
+		// the billboard's gain goes to the ratings and counts toward the episode's billboard goal
+		Assert.True(Play.Until(() => end.billboardRatings > 0f, 120f), "no billboard ratings");
+		Assert.Equal(economy.contOnCamGain * economy.billboardMultiplier, end.billboardRatings);
+		Play.NoErrors();
+	}
+
+	[Fact]
 	public void TheMapToggleSwitchesTheMiniMapBetweenInsetAndFullScreen()
 	{
 		Play.Start();

@@ -33,12 +33,16 @@ public class s_PlaceCam : MonoBehaviour
 		{
 			bool isBillboard = false;
 
-			foreach(s_AStar_Node n in visableNodes)
+			// where the contestants stand: the nodes' own contestant flag is cleared on every street node
+			foreach(s_AStar_Mob_Control m in FindObjectsOfType(typeof(s_AStar_Mob_Control)))
 			{
-				if(n.isContestant && n.isVisableByBillboard)
+				if(!m.isContestant)
+					continue;
+
+				foreach(s_AStar_Unit u in m.mob)
 				{
-					isBillboard = true;
-					break;
+					if(u != null && u.nodeBig != null && u.nodeBig.isVisableByBillboard && visableNodes.Contains(u.nodeBig))
+						isBillboard = true;
 				}
 			}
 
