@@ -164,7 +164,7 @@ public class LevelObjectTests
 
 		// the last one ends the placement mode; with none left nothing is placed
 		Assert.True(Host.Tap("spot_alley"));
-		Assert.True(Host.Tap("spot_northAlley"));
+		Host.TapAt(802, 374);   // the east street, on the set's last column
 		Host.Frame();
 		Assert.Equal("0", Play.Text("txt_Roadblocks"));
 		Assert.Equal(ButtonActive.None, s_AStar_Input.buttonActive);
