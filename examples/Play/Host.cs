@@ -37,9 +37,9 @@ public static class Host
 		for (int i = 0; i < Mathf.RoundToInt(seconds / Step) && !Engine.HasQuit; i++) Frame();
 	}
 
-	static Touch Touch(Vector2 position, Vector2 delta, TouchPhase phase)
+	static Touch Touch(Vector2 position, Vector2 delta, TouchPhase phase, int finger = 0)
 	{
-		return new Touch { fingerId = 0, position = position, deltaPosition = delta, phase = phase };
+		return new Touch { fingerId = finger, position = position, deltaPosition = delta, phase = phase };
 	}
 
 	// a touch down and up; the same frames count as a Mouse0 press, as Unity makes mouse input from touches
@@ -63,6 +63,25 @@ public static class Host
 			last = p;
 		}
 		Frame(new[] { Touch(to, Vector2.zero, TouchPhase.Ended) }, new KeyCode[0], to);
+		Frame();
+	}
+
+	// two fingers level on either side of (x, y), their distance going from `from` to `to` pixels
+	public static void Pinch(float x, float y, float from, float to)
+	{
+		const int steps = 10;
+		Vector2 centre = new Vector2(x, y), half = new Vector2(from / 2f, 0f);
+		Vector2 a = centre - half, b = centre + half;
+		Frame(new[] { Touch(a, Vector2.zero, TouchPhase.Began), Touch(b, Vector2.zero, TouchPhase.Began, 1) }, new[] { KeyCode.Mouse0 }, a);
+		for (int i = 1; i <= steps; i++)
+		{
+			half = new Vector2((from + (to - from) * i / steps) / 2f, 0f);
+			Touch one = Touch(centre - half, centre - half - a, TouchPhase.Moved), two = Touch(centre + half, centre + half - b, TouchPhase.Moved, 1);
+			a = centre - half;
+			b = centre + half;
+			Frame(new[] { one, two }, new[] { KeyCode.Mouse0 }, a);
+		}
+		Frame(new[] { Touch(a, Vector2.zero, TouchPhase.Ended), Touch(b, Vector2.zero, TouchPhase.Ended, 1) }, new KeyCode[0], a);
 		Frame();
 	}
 

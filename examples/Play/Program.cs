@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 
 // dotnet run --project examples/Play -- [--data DIR] [--seed N]
-// then one command a line: tap NAME | tap X Y | drag X1 Y1 X2 Y2 | key escape | wait SECONDS | show | quit
+// then one command a line: tap NAME | tap X Y | drag X1 Y1 X2 Y2 | pinch X Y FROM TO | key escape | wait SECONDS | show | quit
 public static class Program
 {
 	public static int Main(string[] args)
@@ -37,6 +37,10 @@ public static class Program
 					if (w.Length == 5 && numbers) Host.Drag(n[1], n[2], n[3], n[4]);
 					else Console.WriteLine("usage: drag X1 Y1 X2 Y2");
 					break;
+				case "pinch":
+					if (w.Length == 5 && numbers) Host.Pinch(n[1], n[2], n[3], n[4]);
+					else Console.WriteLine("usage: pinch X Y FROM TO");
+					break;
 				case "key":
 					KeyCode key;
 					if (w.Length == 2 && Enum.TryParse(w[1], true, out key)) Host.Key(key);
@@ -53,7 +57,7 @@ public static class Program
 					Host.Quit();
 					break;
 				default:
-					Console.WriteLine("commands: tap NAME | tap X Y | drag X1 Y1 X2 Y2 | key escape | wait SECONDS | show | quit");
+					Console.WriteLine("commands: tap NAME | tap X Y | drag X1 Y1 X2 Y2 | pinch X Y FROM TO | key escape | wait SECONDS | show | quit");
 					break;
 			}
 		}
