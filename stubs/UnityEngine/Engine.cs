@@ -151,6 +151,7 @@ namespace UnityEngine
 			Write("Loaded level " + buildIndex);
 			foreach (GameObject go in objects.ToArray())
 				if ((object)go.transform.parent == null && !go.persistent) DestroyNow(go);
+			bool isFirstScene = loadedLevel < 0;
 			loadedLevel = buildIndex;
 
 			int first = objects.Count;
@@ -161,12 +162,13 @@ namespace UnityEngine
 			List<GameObject> created = objects.Skip(first).ToList();
 
 			// the new scene's Awake, then its Start, then OnLevelWasLoaded to every object (the scripts that carry a
-			// state into the menu across a load set it there, after the menu's Start)
+			// state into the menu across a load set it there, after the menu's Start); not for the scene the game starts in
 			foreach (GameObject go in created)
 				if (!go.isDestroyed && go.activeInHierarchy) Activated(go);
 			foreach (GameObject go in created)
 				if (!go.isDestroyed && go.activeInHierarchy)
 					foreach (MonoBehaviour b in Behaviours(go)) Started(b);
+			if (isFirstScene) return;
 			foreach (GameObject go in objects.ToArray())
 				if (!go.isDestroyed && go.activeInHierarchy)
 					foreach (MonoBehaviour b in Behaviours(go)) Send(b, "OnLevelWasLoaded", buildIndex, true);
