@@ -334,10 +334,11 @@ public static partial class Scenes
 	{
 		EpisodeSet set = t.set;
 
-		// the contestants circle the plaza until the first fight sends them on the "_AlphaPath"
+		// the contestants circle the plaza until the first fight sends them on the "_AlphaPath"; they stand south of
+		// it, out of every camera slot's view, so that they come on camera only once the show is live
 		TuteContestantMob(set, false);
 		TutePath(t, new Vector2(14, 11), new Vector2(11, 14), new Vector2(14, 17), new Vector2(17, 14));
-		PlaceContestants(set, new Vector2(14, 11), new Vector2(15, 11));
+		PlaceContestants(set, new Vector2(14, 6), new Vector2(15, 6));
 
 		s_ep3_tuteManager m = t.managerRoot.AddComponent<s_ep3_tuteManager>();
 		m.isRunTute = true;
