@@ -358,8 +358,9 @@ public static partial class Scenes
 		if (set.camGhosts.Count > 0) set.grid.camPre = set.camGhosts[0];
 
 		// billboards: on a building's face, above its roof (so that the map camera sees them), looking into the street (forward)
-		Vector3[] boardPos = { new Vector3(31.5f, 6.5f, 20f), new Vector3(50f, 6.5f, 31.5f), new Vector3(20f, 6.5f, 38.5f) };
-		float[] boardYaw = { 90f, 0f, 180f };
+		// in the background of a camera slot's view: the plaza from the south and the west (cam1), the north-east corner (cam5)
+		Vector3[] boardPos = { new Vector3(31.5f, 6.5f, 27.5f), new Vector3(62.5f, 6.5f, 38.5f), new Vector3(27.5f, 6.5f, 38.5f) };
+		float[] boardYaw = { 90f, 180f, 180f };
 		for (int i = 0; i < v.billboardSlots && i < boardPos.Length; i++)
 		{
 			GameObject slot = Kit.Obj("billboardSlot" + (i + 1), gridGo.transform, boardPos[i]);

@@ -251,7 +251,7 @@ public class LevelObjectTests
 		Play.Load(LevelOrder.Level_08);
 		Play.PlaceKeyCam("cam1");   // the plaza, where the contestants pass the billboards' streets
 		Assert.True(Host.Tap("btn_Billboard"));
-		Assert.True(Host.Tap("billboard2"));
+		Assert.True(Host.Tap("billboard1"));
 		Assert.True(Host.Tap("btn_Billboard"));
 		Assert.True(Host.Tap("billboard3"));
 		Play.Showtime();
