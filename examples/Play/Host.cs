@@ -76,10 +76,10 @@ public static class Host
 		for (int i = 1; i <= steps; i++)
 		{
 			half = new Vector2((from + (to - from) * i / steps) / 2f, 0f);
-			Touch one = Touch(centre - half, centre - half - a, TouchPhase.Moved), two = Touch(centre + half, centre + half - b, TouchPhase.Moved, 1);
-			a = centre - half;
-			b = centre + half;
-			Frame(new[] { one, two }, new[] { KeyCode.Mouse0 }, a);
+			Vector2 nextA = centre - half, nextB = centre + half;
+			Frame(new[] { Touch(nextA, nextA - a, TouchPhase.Moved), Touch(nextB, nextB - b, TouchPhase.Moved, 1) }, new[] { KeyCode.Mouse0 }, nextA);
+			a = nextA;
+			b = nextB;
 		}
 		Frame(new[] { Touch(a, Vector2.zero, TouchPhase.Ended), Touch(b, Vector2.zero, TouchPhase.Ended, 1) }, new KeyCode[0], a);
 		Frame();

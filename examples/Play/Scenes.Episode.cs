@@ -168,6 +168,7 @@ public static partial class Scenes
 	const int SetNodes = 30;      // the set: 30 x 30 nodes from (0, 0, 0)
 	const int GridMargin = 4;     // the grid reaches 4 nodes past the set on every side: the mobs look 13 units around
 	                              // them, GetNode gives null below the grid, and a roadblock reads its node's neighbours
+	const int GridNodes = SetNodes + 2 * GridMargin;
 
 	// world position of set node (i, j) (grid node (i + 4, j + 4)), at height y
 	static Vector3 Node(float i, float j, float y = 0f) { return new Vector3(i * Res, y, j * Res); }
@@ -334,12 +335,12 @@ public static partial class Scenes
 		// ---- the grid, its fog, camera and billboard slots
 		GameObject gridGo = Kit.Obj("p_AStar_Grid", null, Node(-GridMargin, -GridMargin));
 		set.grid = gridGo.AddComponent<s_AStar_Grid>();
-		set.grid.gridSize = new Vector2(SetNodes + 2 * GridMargin, SetNodes + 2 * GridMargin);
+		set.grid.gridSize = new Vector2(GridNodes, GridNodes);
 		set.grid.gridRes = Res;
 		set.fog = Kit.Obj("fog", gridGo.transform, gridGo.transform.position).AddComponent<ParticleSystem>();
 		set.fog.gameObject.AddComponent<Renderer>();
 		set.grid.fog = set.fog;
-		set.fog.maxParticles = (SetNodes + 2 * GridMargin) * (SetNodes + 2 * GridMargin);
+		set.fog.maxParticles = GridNodes * GridNodes;
 
 		Vector2[] camSlots =
 		{
