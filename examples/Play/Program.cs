@@ -31,7 +31,8 @@ public static class Program
 			{
 				case "tap":
 					if (w.Length == 3 && numbers) Host.TapAt(n[1], n[2]);
-					else Host.Tap(line.Trim().Substring(4).Trim());
+					else if (w.Length > 1) Host.Tap(line.Trim().Substring(4).Trim());
+					else Console.WriteLine("usage: tap NAME | tap X Y");
 					break;
 				case "drag":
 					if (w.Length == 5 && numbers) Host.Drag(n[1], n[2], n[3], n[4]);

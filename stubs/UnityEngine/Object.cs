@@ -192,7 +192,7 @@ namespace UnityEngine
 	{
 		internal bool awoken, started, enableCalled;
 
-		// runs the routine to its first yield at once; it is kept only if it did not end there
+		// runs the routine to its first yield at once, already one of this behaviour's (a StopAllCoroutines there stops it too)
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (!gameObject.activeInHierarchy)
@@ -201,8 +201,8 @@ namespace UnityEngine
 				return null;
 			}
 			Coroutine c = new Coroutine(this, routine);
+			Engine.coroutines.Add(c);
 			Engine.Step(c);
-			if (!c.done) Engine.coroutines.Add(c);
 			return c;
 		}
 

@@ -14,7 +14,7 @@ public class MenuTests
 		StringWriter output = new StringWriter();
 		TextReader input = Console.In;
 		TextWriter screen = Console.Out;
-		Console.SetIn(new StringReader("wait 3\ntap 512 384\nwait 2\nshow\ntap btn_EpisodeSelect\nwait 2\nshow\nquit\n"));
+		Console.SetIn(new StringReader("wait 3\ntap 512 384\nwait 2\nshow\ntap\ntap btn_EpisodeSelect\nwait 2\nshow\nquit\n"));
 		Console.SetOut(output);
 		try
 		{
@@ -30,6 +30,7 @@ public class MenuTests
 		string printed = output.ToString();
 		Assert.Contains("Loaded level 1", printed);
 		Assert.Contains("btn_EpisodeSelect: Episode Select", printed);
+		Assert.Contains("usage: tap NAME | tap X Y", printed);
 		Assert.Contains("btn_Episode1: Episode 1", printed);
 		Assert.True(Engine.HasQuit);
 		Assert.Contains("lvl_01_Unlocked:False", File.ReadAllText(Path.Combine(dir, "save", "TLSTestData.txt")));
@@ -47,6 +48,7 @@ public class MenuTests
 		Assert.True(Host.Tap("btn_EpisodeSelect"));
 		Host.Wait(2f);
 		Assert.Equal(MenuState.EpSelect, s_menu_introManager.menuState);
+		Assert.Null(Host.Find("StaticScreen"));
 		Assert.True(Host.Tap("btn_Episode1"));
 		Assert.Equal(MenuState.Lvl01Pre, s_menu_introManager.menuState);
 

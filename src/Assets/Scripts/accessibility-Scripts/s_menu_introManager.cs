@@ -344,6 +344,8 @@ public class s_menu_introManager : MonoBehaviour {
 	#region Level Select 
 	
 	public void StartLoadEpisodeSelect(){
+		menuState = MenuState.Loading;
+		ChangeMenu();
 		StartCoroutine(LoadEpisodeSelect());
 	}
 	
@@ -419,8 +421,6 @@ public class s_menu_introManager : MonoBehaviour {
 		guiSource.clip = staticAudio;
 		guiSource.Play();
 		mainMenuObjects.SetActiveRecursively(false);
-		menuState = MenuState.Loading;
-		ChangeMenu();
 		yield return new WaitForSeconds(menuChangeStaticLength);
 		menuState = MenuState.EpSelect;
 		ChangeMenu();
