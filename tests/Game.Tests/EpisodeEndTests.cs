@@ -341,6 +341,27 @@ public class EpisodeEndTests
 		Play.NoErrors();
 	}
 
+	// episode 6: the score screen judges the total it shows, which must be over $80,000
+	[Fact]
+	public void TotalScoreGoal()
+	{
+		Play.Start();
+		foreach (int aim in new[] { 65000, 95000 })
+		{
+			Episode ep = Episode.Open(LevelOrder.Level_06, 60f);
+			ep.StartShow();
+			int rest = (int)s_gen_managerEconomy.currentRatings * 1000 + (int)ep.economy.currentTime * 100 - ep.units.Count * 10000;
+			s_gen_managerEconomy.currentBudget = aim - rest;
+			ep.Judge();
+			Host.Wait(20f);
+			int total = int.Parse(Play.Text("totalScoreText").Substring(1));
+			Assert.InRange(total, aim - 5000, aim + 5000);
+			Assert.Equal(aim > 80000, Host.Find("mainGoal_Line1") != null);
+			Assert.Equal(aim > 80000, s_gen_saveData.lvl_06_Complete);
+		}
+		Play.NoErrors();
+	}
+
 	[Fact]
 	public void PlaceGoals()
 	{

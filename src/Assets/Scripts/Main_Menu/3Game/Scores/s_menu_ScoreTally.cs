@@ -571,6 +571,7 @@ public class s_menu_ScoreTally : MonoBehaviour
 				if(s_gen_saveData.lvl_08_Complete == true)
 				{
 					mainGoal_Hand.SetActiveRecursively(true);
+					nextLevel.isLocked = false;
 				}
 				if(s_gen_saveData.lvl_08_Goal_01 == true)
 				{
@@ -630,7 +631,7 @@ public class s_menu_ScoreTally : MonoBehaviour
 			
 			ratingsTallyText.text = "$" + ((int)ratings*1000).ToString();
 			ratingsText.text = ((int)ratings).ToString() + "%";
-			totalScoreText.text = "$" + (totalScore + ratings).ToString();
+			totalScoreText.text = "$" + (totalScore + (int)ratings*1000).ToString();
 			
 			audioSource.clip = tallyDing;
 			audioSource.Play();
@@ -665,7 +666,7 @@ public class s_menu_ScoreTally : MonoBehaviour
 			}
 					
 			timeTallyText.text = ((int)time*100).ToString();
-			totalScoreText.text = "$" + (totalScore + (int)time).ToString();
+			totalScoreText.text = "$" + (totalScore + (int)time*100).ToString();
 			
 			audioSource.clip = tallyDing;
 			audioSource.Play();
@@ -753,7 +754,7 @@ public class s_menu_ScoreTally : MonoBehaviour
 		//---trigger achievements
 		if(s_gen_saveData.levelPlayed == Lvl.Level_06)
 		{
-			if(totalScore >= 50000)
+			if(totalScore > 80000)
 			{
 				s_gen_saveData.mainGoal = true;
 			}
