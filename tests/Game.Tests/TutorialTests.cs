@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -37,5 +39,53 @@ public class TutorialTests
 		Host.Wait(0.7f);
 		Assert.Equal(dave.rightOn.position, dave.transform.position);
 		Play.NoErrors();
+	}
+
+	// tutorial 1, stages 13 to 15 tapped through at once: the camera leaves the test contestant for the gate and stays there
+	[Fact]
+	public void TheCameraGoesToTheGateEvenWhenTheContestantIsTappedPastAtOnce()
+	{
+		Play.Start();
+		Play.Load(LevelOrder.Tutorial_01);
+		Proceed(6);
+		Play.PlaceKeyCam("cam1");
+		Host.Wait(2.5f);
+		Proceed(2);
+		Assert.True(Host.Tap("btn_Showtime"));
+		Host.Wait(4f);
+		Proceed(3);
+		Host.Wait(5f);
+		Vector3 camera = Host.Find("Main Camera").transform.position;
+		Assert.Equal(5f, camera.x, 1);
+		Assert.Equal(-70f, camera.z, 1);
+		Play.NoErrors();
+	}
+
+	// a tutorial's scene with its manager's flag off plays as an episode: its last contestant's death still stops the
+	// show (the manager's own objects are looked up whether the tutorial runs or not)
+	[Fact]
+	public void WithTheTutorialFlagOffTheLastContestantsDeathStillStopsTheShow()
+	{
+		Play.Start();
+		MethodInfo tutorial = typeof(Scenes).GetMethod("Tutorial", BindingFlags.NonPublic | BindingFlags.Static);
+		foreach (int n in new[] { 3, 4, 5, 7, 8 })
+		{
+			LevelOrder level = LevelOrder.Tutorial_01 + n - 1;
+			Engine.RegisterScene((int)level, () =>
+			{
+				tutorial.Invoke(null, new object[] { n });
+				MonoBehaviour m = GameObject.Find("p_tuteManager").GetComponent<MonoBehaviour>();
+				m.GetType().GetField("isRunTute").SetValue(m, false);
+			});
+			Play.Load(level);
+			Play.Showtime();
+			s_gen_managerEconomy economy = Play.Find<s_gen_managerEconomy>();
+			Assert.True(economy.isEconomyRunning);
+			foreach (s_AStar_Unit u in GameObject.Find("p_Mob_Contestants").GetComponent<s_AStar_Mob_Control>().mob.ToList())
+				u.TakeDamage(u.health);
+			Host.Wait(1f);
+			Assert.False(economy.isEconomyRunning, "tutorial " + n);
+			Play.NoErrors();
+		}
 	}
 }

@@ -40,6 +40,8 @@ public class s_ep8_tuteManager : MonoBehaviour
 
     void Start()
     {
+        mobControl = GameObject.Find("p_Mob_Contestants").GetComponent<s_AStar_Mob_Control>();
+        buttonManager = GameObject.Find("p_gen_managerEconomy").GetComponent<s_gen_managerButton>();
         if (isRunTute)
         {
             InitialiseTutorial();
@@ -54,9 +56,6 @@ public class s_ep8_tuteManager : MonoBehaviour
 
     void InitialiseTutorial()
     {
-        mobControl = GameObject.Find("p_Mob_Contestants").GetComponent<s_AStar_Mob_Control>();
-        buttonManager = GameObject.Find("p_gen_managerEconomy").GetComponent<s_gen_managerButton>();
-
         blockingLayer.SetActiveRecursively(false);
         tapToProceedLayer.SetActiveRecursively(true);
 

@@ -48,6 +48,8 @@ public class s_ep6_tuteManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
+		mobControl = GameObject.Find("p_Mob_Contestants").GetComponent<s_AStar_Mob_Control>();
+		buttonManager = GameObject.Find("p_gen_managerEconomy").GetComponent<s_gen_managerButton>();
 		if(isRunTute == true) {
 			InitialiseTutorial();
 		}
@@ -59,9 +61,6 @@ public class s_ep6_tuteManager : MonoBehaviour {
 	}
 	
 	void InitialiseTutorial() {
-		mobControl = GameObject.Find("p_Mob_Contestants").GetComponent<s_AStar_Mob_Control>();
-		buttonManager = GameObject.Find("p_gen_managerEconomy").GetComponent<s_gen_managerButton>();
-
 		blockingLayer.SetActiveRecursively(false);
 		tapToProceedLayer.SetActiveRecursively(true);
 		

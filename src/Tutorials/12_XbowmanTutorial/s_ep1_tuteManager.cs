@@ -352,8 +352,9 @@ public class s_ep1_tuteManager : MonoBehaviour {
 	IEnumerator FollowContestant()
 	{
 		float i = 0f;
+		isFollowContestants = true;
 		
-		while(i < 1f)
+		while(i < 1f && isFollowContestants)
 		{
 			i += Time.deltaTime * 0.5f;
 			
@@ -363,8 +364,6 @@ public class s_ep1_tuteManager : MonoBehaviour {
 			
 			yield return null;
 		}
-		
-		isFollowContestants = true;
 		
 		while(isFollowContestants)
 		{			

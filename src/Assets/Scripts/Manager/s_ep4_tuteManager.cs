@@ -59,6 +59,8 @@ public class s_ep4_tuteManager : MonoBehaviour
     {
         target = new GameObject("TuteTarget");
 
+        mobControl = GameObject.Find("p_Mob_Contestants").GetComponent<s_AStar_Mob_Control>();
+        buttonManager = GameObject.Find("p_gen_managerEconomy").GetComponent<s_gen_managerButton>();
         if (isRunTute)
         {
             InitialiseTutorial();
@@ -104,9 +106,6 @@ public class s_ep4_tuteManager : MonoBehaviour
 
     void InitialiseTutorial()
     {
-        mobControl = GameObject.Find("p_Mob_Contestants").GetComponent<s_AStar_Mob_Control>();
-        buttonManager = GameObject.Find("p_gen_managerEconomy").GetComponent<s_gen_managerButton>();
-
         // Disable and hide stuff not needed for tutorial
         blockingLayer.SetActiveRecursively(false);
         tapToProceedLayer.SetActiveRecursively(true);

@@ -41,6 +41,8 @@ public class s_ep3_tuteManager : MonoBehaviour {
 	
 	// -------------------------------
 	void Start() {
+		mobControl								= GameObject.Find("p_Mob_Contestants").GetComponent<s_AStar_Mob_Control>();
+		buttonManager							= GameObject.Find("p_gen_managerEconomy").GetComponent<s_gen_managerButton>();
 		if (isRunTute == true) {
 			InitialiseTutorial();
 		}
@@ -54,9 +56,6 @@ public class s_ep3_tuteManager : MonoBehaviour {
 	
 	// -------------------------------
 	void InitialiseTutorial() {
-		mobControl								= GameObject.Find("p_Mob_Contestants").GetComponent<s_AStar_Mob_Control>();
-		buttonManager							= GameObject.Find("p_gen_managerEconomy").GetComponent<s_gen_managerButton>();
-		
 		showtimeButton.buttonType				= ButtonType.PreLocked;
 		keyCamButton.buttonType					= ButtonType.PreLocked;
 		roadblockButton.gameObject.SetActiveRecursively(false);
