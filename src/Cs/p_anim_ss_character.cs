@@ -640,9 +640,9 @@ public class s_AStar_Unit : MonoBehaviour
     {
         if (oldNode != null)
         {
-            for (int x = oldNode.indexX - sightRange; x < oldNode.indexX + sightRange; x++)
+            for (int x = oldNode.indexX - sightRange; x <= oldNode.indexX + sightRange; x++)
             {
-                for (int y = oldNode.indexY - sightRange; y < oldNode.indexY + sightRange; y++)
+                for (int y = oldNode.indexY - sightRange; y <= oldNode.indexY + sightRange; y++)
                 {
                     if (x >= 0 && x < gridBig.gridSize.x && y >= 0 && y < gridBig.gridSize.y)
                     {
@@ -657,9 +657,9 @@ public class s_AStar_Unit : MonoBehaviour
 
         if (nodeBig != null)
         {
-            for (int x = nodeBig.indexX - sightRange; x < nodeBig.indexX + sightRange; x++)
+            for (int x = nodeBig.indexX - sightRange; x <= nodeBig.indexX + sightRange; x++)
             {
-                for (int y = nodeBig.indexY - sightRange; y < nodeBig.indexY + sightRange; y++)
+                for (int y = nodeBig.indexY - sightRange; y <= nodeBig.indexY + sightRange; y++)
                 {
                     if (x >= 0 && x < gridBig.gridSize.x && y >= 0 && y < gridBig.gridSize.y)
                     {

@@ -288,7 +288,7 @@ namespace UnityEngine
 
 		internal static void QueueDestroy(Object obj, float delay) { destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + delay)); }
 
-		static void DestroyNow(Object obj)
+		internal static void DestroyNow(Object obj)
 		{
 			if (obj.isDestroyed) return;
 			GameObject go = obj as GameObject;

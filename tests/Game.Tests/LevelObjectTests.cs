@@ -176,6 +176,20 @@ public class LevelObjectTests
 		Play.NoErrors();
 	}
 
+	// the contestants' route: at a waypoint they head for its next one, whatever waypoints come after it in the path
+	[Fact]
+	public void AContestantAtAWaypointHeadsForItsNextOne()
+	{
+		Play.Start();
+		Play.Load(LevelOrder.Level_01);
+		s_AStar_Mob_Control contestants = Host.Find("p_Mob_Contestants").GetComponent<s_AStar_Mob_Control>();
+		AINode wp3 = Host.Find("wp3").GetComponent<AINode>();
+		contestants.mob[0].transform.position = wp3.transform.position + new Vector3(1f, 0f, 0f);
+		contestants.GetClosestNode();
+		Assert.Same(Host.Find("wp4").GetComponent<AINode>(), contestants.currentNode);
+		Play.NoErrors();
+	}
+
 	[Fact]
 	public void AWeaponPlacedDuringTheShowIsFetchedByAContestant()
 	{

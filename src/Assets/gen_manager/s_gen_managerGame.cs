@@ -99,7 +99,7 @@ public class s_gen_managerGame : MonoBehaviour {
 			
 			// loop through all the spawn positions
 			foreach( Transform t in objects) {
-				spawnPosList.Add(t);				
+				if (t.name != "_SpawnPositions") spawnPosList.Add(t);				
 			}
 			
 			if (spawnPosList != null && spawnPosList.Count > 0) {
@@ -199,7 +199,7 @@ public class s_gen_managerGame : MonoBehaviour {
 					else {						
 						GameObject temp = nodeList[node].gameObject;
 						nodeList.RemoveAt(node);
-						Destroy(temp);
+						DestroyImmediate(temp);
 						node--;
 					}
 					
@@ -220,7 +220,7 @@ public class s_gen_managerGame : MonoBehaviour {
 				if (nodeList[n].nextNode.Count <= 0) {
 					GameObject temp = nodeList[n].gameObject;
 					nodeList.Remove(nodeList[n]);
-					Destroy(temp);
+					DestroyImmediate(temp);
 					n--;
 				}
 			}
@@ -241,7 +241,7 @@ public class s_gen_managerGame : MonoBehaviour {
 			
 			// loop through all the spawn positions
 			foreach( Transform t in objects) {
-				spawnPosList.Add(t);				
+				if (t.name != "_SpawnPositions") spawnPosList.Add(t);				
 			}
 			
 			if( spawnPosList != null && spawnPosList.Count > 0 ) {
@@ -289,6 +289,7 @@ public class s_gen_managerGame : MonoBehaviour {
 					yield return null;
 				}
 				
+				if (spawnFound)
 				for (int s = 0; s < contestantMob.mob.Count; s++) {
 					if (s < 2) {
 						contestantMob.mob[s].transform.position = spawnNode.nodePos + new Vector3(-1 + s * 2, 2, 0);										

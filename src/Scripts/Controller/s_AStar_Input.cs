@@ -507,15 +507,15 @@ public class s_AStar_Input : MonoBehaviour
 					s_AStar_Node tempC = gridBig.grid[tempNode.indexX, tempNode.indexY + 1];
 					s_AStar_Node tempD = gridBig.grid[tempNode.indexX + 1, tempNode.indexY];
 					s_AStar_Node tempE = gridBig.grid[tempNode.indexX, tempNode.indexY - 1];
-					bool fail = false;
+					bool fail = true;
 					if(!tempA.isValid || !tempD.isValid)
 					{
-						fail = true;
 						if(!tempC.isValid || !tempE.isValid)
 						{
 						}
 						else
 						{
+							fail = false;
 							s_gen_saveData.LogEvent("Placed Roadblock @ " + tempNode.nodePos.ToString());
 							economyManager.episodeRoadblocks--;
 							GameObject tempBlock = Instantiate(roadblockObj, tempNode.nodePos, Quaternion.Euler(new Vector3(0,90 + (Random.Range(-1,2))*10,0))) as GameObject;
@@ -537,12 +537,12 @@ public class s_AStar_Input : MonoBehaviour
 					}
 					else if(!tempC.isValid || !tempE.isValid)
 					{
-						fail = true;
 						if(!tempA.isValid || !tempD.isValid)
 						{
 						}
 						else
 						{
+							fail = false;
 							s_gen_saveData.LogEvent("Placed Roadblock @ " + tempNode.nodePos.ToString());
 							economyManager.episodeRoadblocks--;
 
@@ -563,7 +563,7 @@ public class s_AStar_Input : MonoBehaviour
 							
 						}
 					}
-					if(fail == false)
+					if(fail == true)
 					{
 						s_gen_saveData.LogEvent("Placement Failed Roadblock : Invalid position");
 						if(negativeFeedback != null)
@@ -1007,8 +1007,8 @@ public class s_AStar_Input : MonoBehaviour
                     CheckClick(clickPos);
                     button = null;
                 }
+                button = null;
             }
-            button = null;
         }
     }
 

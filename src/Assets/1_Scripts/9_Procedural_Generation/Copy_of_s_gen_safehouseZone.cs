@@ -38,7 +38,8 @@ public class s_gen_safehouseZone : MonoBehaviour
         {
             for (int y = roomCenterNode.indexY - roomSize; y <= roomCenterNode.indexY + roomSize; y++)
             {
-                roomNodes.Add(smallGrid.grid[x, y]);
+                if (x >= 0 && x < smallGrid.gridSize.x && y >= 0 && y < smallGrid.gridSize.y)
+                    roomNodes.Add(smallGrid.grid[x, y]);
             }
         }
 

@@ -27,8 +27,8 @@ public class s_AStar_DeadZ : MonoBehaviour {
 	
 	void FixedUpdate () {
 		if(nodeBig != null){
-			for (int x = nodeBig.indexX - sightRange; x < nodeBig.indexX + sightRange; x++){
-				for (int y = nodeBig.indexY - sightRange; y < nodeBig.indexY + sightRange; y++){
+			for (int x = nodeBig.indexX - sightRange; x <= nodeBig.indexX + sightRange; x++){
+				for (int y = nodeBig.indexY - sightRange; y <= nodeBig.indexY + sightRange; y++){
 					if (x >= 0 && x < (int)gridBig.gridSize.x && y >= 0 && y < (int)gridBig.gridSize.y ){ 
 						if (Vector3.Distance(nodeBig.nodePos, gridBig.grid[x,y].nodePos) <= sightRange * 2.5f){
 							gridBig.grid[x, y].isVisableByZombie = true;
@@ -41,8 +41,8 @@ public class s_AStar_DeadZ : MonoBehaviour {
 	
 	void OnDisable () {	
 		if(nodeBig != null){
-			for (int x = nodeBig.indexX - sightRange; x < nodeBig.indexX + sightRange; x++){
-				for (int y = nodeBig.indexY - sightRange; y < nodeBig.indexY + sightRange; y++){
+			for (int x = nodeBig.indexX - sightRange; x <= nodeBig.indexX + sightRange; x++){
+				for (int y = nodeBig.indexY - sightRange; y <= nodeBig.indexY + sightRange; y++){
 					if (x >= 0 && x < (int)gridBig.gridSize.x && y >= 0 && y < (int)gridBig.gridSize.y ){ 
 						if (Vector3.Distance(nodeBig.nodePos, gridBig.grid[x,y].nodePos) <= sightRange * 2.5f){
 							gridBig.grid[x, y].isVisableByZombie = false;

@@ -303,6 +303,7 @@ public class s_AStar_Mob_Control : MonoBehaviour
                 else
                 {
                     print("NoCurrent Node");
+                    return;
                 }
             }
             GetMobBounds();
@@ -626,7 +627,7 @@ public class s_AStar_Mob_Control : MonoBehaviour
                                     }
                                 }
                             }
-                            else
+                            else if (attackTarget == contestants.mob[i].transform)
                             {
                                 attackTarget = null;
                                 target = null;
@@ -636,7 +637,7 @@ public class s_AStar_Mob_Control : MonoBehaviour
                     else
                     {
                         contestants.mob.RemoveAt(i);
-                        i = 0;
+                        i--;
                     }
                 }
             }
@@ -715,7 +716,7 @@ public class s_AStar_Mob_Control : MonoBehaviour
                 if (attackingMobs[j].mob.Count == 0)
                 {
                     attackingMobs.RemoveAt(j);
-                    j = 0;
+                    j--;
                 }
                 else
                 {
@@ -736,9 +737,12 @@ public class s_AStar_Mob_Control : MonoBehaviour
 
                                         if (dist < mob[i].attackRange)
                                         {
-                                            inRange = true;
                                             mob[i].defendTarget = attackingMobs[j].mob[k];
                                         }
+                                    }
+                                    if (dist < mob[i].attackRange)
+                                    {
+                                        inRange = true;
                                     }
                                 }
                                 else
@@ -755,7 +759,7 @@ public class s_AStar_Mob_Control : MonoBehaviour
                     if (!inRange)
                     {
                         attackingMobs.RemoveAt(j);
-                        j = 0;
+                        j--;
                     }
                     else
                     {
@@ -866,10 +870,10 @@ public class s_AStar_Mob_Control : MonoBehaviour
                 {
                     closestDistance = tempDist;
                     closestNode = n;
-                }
-                if (closestDistance < 5)
-                {
-                    closestNode = n.nextNode[Random.Range(0, n.nextNode.Count)];
+                    if (closestDistance < 5 && n.nextNode.Count > 0)
+                    {
+                        closestNode = n.nextNode[Random.Range(0, n.nextNode.Count)];
+                    }
                 }
             }
         }

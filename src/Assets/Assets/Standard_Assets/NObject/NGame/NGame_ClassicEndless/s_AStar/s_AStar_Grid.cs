@@ -400,11 +400,12 @@ public class s_AStar_Grid : MonoBehaviour
 			{
 				if(PathQue[0].end == null || PathQue[0].start == null || PathQue[0].start == PathQue[0].end)
 				{
-					PathQue[0].parentScript.bigPathCalculating.isInQue = false;
+					PathQue[0].isInQue = false;
 					PathQue.RemoveAt(0);
 				}
 				else
 				{
+					ticks = 0;
 					float timeElapsed = watch.ElapsedMilliseconds;
 
 					if(timeElapsed > maxTimeAllowedForPathfinding)
@@ -413,7 +414,7 @@ public class s_AStar_Grid : MonoBehaviour
 
 						if(ticks > maxTicks)
 						{
-							PathQue[0].parentScript.bigPathCalculating.isInQue = false;
+							PathQue[0].isInQue = false;
 							PathQue.RemoveAt(0);
 							continue;
 						}
@@ -747,7 +748,7 @@ public class s_AStar_Grid : MonoBehaviour
 						PathQue[0].output.AddRange(finalPath);
 					}
 
-					PathQue[0].parentScript.bigPathCalculating.isInQue = false;
+					PathQue[0].isInQue = false;
 					PathQue.RemoveAt(0);
 				}
 			}
@@ -778,6 +779,7 @@ public class s_AStar_Grid : MonoBehaviour
 				}
 				else
 				{
+					ticks = 0;
 					float timeElapsed = mobWatch.ElapsedMilliseconds;
 					
 					if(timeElapsed > maxTimeAllowedForMobPathfinding)
