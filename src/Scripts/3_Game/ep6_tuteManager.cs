@@ -141,14 +141,14 @@ public class s_ep6_tuteManager : MonoBehaviour {
 			dave.dialogueLine3.gameObject.SetActiveRecursively(false);
 		}
 		
-		if(tuteStage == 1) {
+		if(tuteStage == 2) {
 			dave.dialogueLine1.text =("Tonight you will be able to");
 			dave.dialogueLine2.text =("equip the contestants with firearms.");
 			dave.dialogueLine3.gameObject.SetActiveRecursively(false);
 			
-		} else if (tuteStage == 2) {
-			StartCoroutine(FirearmsAniFlash());
 		} else if (tuteStage == 3) {
+			StartCoroutine(FirearmsAniFlash());
+		} else if (tuteStage == 4) {
 			blockingLayer.SetActiveRecursively(false);
 			tapToProceedLayer.SetActiveRecursively(true);
 			
@@ -164,7 +164,7 @@ public class s_ep6_tuteManager : MonoBehaviour {
 			dave.dialogueLine2.text =("and I'll explain how they work");
 			dave.dialogueLine3.text =("once we hit showtime.");
 			
-		} else if (tuteStage == 4) {
+		} else if (tuteStage == 5) {
 			blockingLayer.SetActiveRecursively(false);
 			tapToProceedLayer.SetActiveRecursively(false);
 			dave.MoveDaveOffLeft(1.0f);
@@ -176,9 +176,9 @@ public class s_ep6_tuteManager : MonoBehaviour {
 			dave.dialogueLine2.gameObject.SetActiveRecursively(false);
 			dave.dialogueLine3.gameObject.SetActiveRecursively(false);
 			
-		} else if (tuteStage == 5) {
-			StartCoroutine(ShowtimeDelay());
 		} else if (tuteStage == 6) {
+			StartCoroutine(ShowtimeDelay());
+		} else if (tuteStage == 7) {
 			s_AStar_Input.isPause = true;
 			blockingLayer.SetActiveRecursively(false);
 			tapToProceedLayer.SetActiveRecursively(true);
@@ -195,23 +195,23 @@ public class s_ep6_tuteManager : MonoBehaviour {
 			dave.dialogueLine2.text =("carry firearms. It will be up to you");
 			dave.dialogueLine3.text =("to place ammunition for them to use.");
 			
-		} else if (tuteStage == 7) {
+		} else if (tuteStage == 8) {
 
 			
 			dave.dialogueLine1.text =("Giving the contestants ammunition");
 			dave.dialogueLine2.text =("will make them harder to kill, but");
 			dave.dialogueLine3.text =("sometimes that is what you need.");
-		} else if (tuteStage == 8) {
+		} else if (tuteStage == 9) {
 			
 			dave.dialogueLine1.text =("Remember you want them to survive ");
 			dave.dialogueLine2.text =("for as long as possible to give the");
 			dave.dialogueLine3.text =("audience something to cheer about.");
 			
-		} else if (tuteStage == 9) {
+		} else if (tuteStage == 10) {
 			dave.dialogueLine1.text =("Sometimes, I swear the crowd are");
 			dave.dialogueLine2.text =("worse than the zombies.");
 			dave.dialogueLine3.gameObject.SetActiveRecursively(false);
-		} else if (tuteStage == 10) {
+		} else if (tuteStage == 11) {
 			StartCoroutine(CheckForFirearmsPlacement());
 			firearmsButton.gameObject.SetActiveRecursively(true);
 			firearmsButton.isFeedback = true;  // lets kick in the flash for this button
@@ -223,7 +223,7 @@ public class s_ep6_tuteManager : MonoBehaviour {
 			dave.dialogueLine3.text =("have the ammunition dropped there.");
 			tapToProceedLayer.SetActiveRecursively(false);
 			
-		} else if (tuteStage == 11) {
+		} else if (tuteStage == 12) {
 			StartCoroutine(CheckForFirearmsCollection());
 			blockingLayer.SetActiveRecursively(true);
 			dave.MoveDaveOffLeft(1.0f);
@@ -235,7 +235,7 @@ public class s_ep6_tuteManager : MonoBehaviour {
 			dave.speechBubbleLrg.SetActiveRecursively(false);
 			
 			s_AStar_Input.isPause = false;
-		} else if (tuteStage == 12) {
+		} else if (tuteStage == 13) {
 			dave.transform.position = dave.leftOn.position;
 			
 			dave.dialogueLine1.gameObject.SetActiveRecursively(true);
@@ -250,16 +250,16 @@ public class s_ep6_tuteManager : MonoBehaviour {
 			blockingLayer.SetActiveRecursively(false);
 			tapToProceedLayer.SetActiveRecursively(true);
 			s_AStar_Input.isPause = true;
-		} else if (tuteStage == 13) {
+		} else if (tuteStage == 14) {
 
 			dave.dialogueLine1.text =("Remember to keep the contestants");
 			dave.dialogueLine2.text =("well stocked with ammunition if you");
 			dave.dialogueLine3.text =("want them tough.  ");
-		} else if (tuteStage == 14) {
+		} else if (tuteStage == 15) {
 			dave.dialogueLine1.text =("But make sure they run out with");
 			dave.dialogueLine2.text =("enough time to kill them!");
 			dave.dialogueLine3.text =("Let's bring the house down tonight!");
-		} else if (tuteStage == 15) {
+		} else if (tuteStage == 16) {
 			blockingLayer.SetActiveRecursively(false);
 			tapToProceedLayer.SetActiveRecursively(false);
 			dave.MoveDaveOffLeft(1.0f);
