@@ -175,7 +175,7 @@ public static partial class Scenes
 		Transform creditsStart = Kit.Obj("CreditsStart", null, new Vector3(0f, 0f, -6f)).transform;
 		Transform creditsEnd = Kit.Obj("CreditsEnd", null, new Vector3(0f, 0f, 6f)).transform;
 		GameObject credits = Kit.Obj("Credits", null, creditsStart.position);
-		s_menu_CreditsScorll roll = credits.AddComponent<s_menu_CreditsScorll>();
+		s_menu_CreditsScroll roll = credits.AddComponent<s_menu_CreditsScroll>();
 		roll.startPos = creditsStart;
 		roll.endPos = creditsEnd;
 		roll.scrollSpeed = 20f;

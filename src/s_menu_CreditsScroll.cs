@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class s_menu_CreditsScorll : MonoBehaviour {
+public class s_menu_CreditsScroll : MonoBehaviour {
     public Transform startPos;
     public Transform endPos;
 
