@@ -77,21 +77,21 @@ public class s_AStar_Grid : MonoBehaviour
 
 	#region @ Emiting Nodes For Fog
 
-	ParticleSystem.Particle[] p;
+	ParticleSystem.Particle[] fogParticles;
 
-	int l;
+	int fogParticleCount;
 
 	public void StartShow()
 	{
 		fog.Emit((int)gridSize.x * (int)gridSize.y);
-		p = new ParticleSystem.Particle[fog.particleCount + 1];
-		l = fog.GetParticles(p);
+		fogParticles = new ParticleSystem.Particle[fog.particleCount + 1];
+		fogParticleCount = fog.GetParticles(fogParticles);
 
 		int i = 0, iy = 0, ix = 0;
-		while(i < l)
+		while(i < fogParticleCount)
 		{
-			p[i].position = new Vector3(grid[ix, iy].nodePos.x, grid[ix, iy].nodePos.y + 5, grid[ix, iy].nodePos.z);
-			p[i].rotation = Random.Range(0, 359);
+			fogParticles[i].position = new Vector3(grid[ix, iy].nodePos.x, grid[ix, iy].nodePos.y + 5, grid[ix, iy].nodePos.z);
+			fogParticles[i].rotation = Random.Range(0, 359);
 			grid[ix, iy].fogColor = Color.grey;
 			
 			iy++;
@@ -103,7 +103,7 @@ public class s_AStar_Grid : MonoBehaviour
 			
 			++i;
 		}
-		fog.SetParticles(p, l);
+		fog.SetParticles(fogParticles, fogParticleCount);
 	}
 
 	#endregion
@@ -223,17 +223,17 @@ public class s_AStar_Grid : MonoBehaviour
 		{
 			if(s_gen_managerGame.isShowtime)
 			{
-				if(l == 0)
+				if(fogParticleCount == 0)
 				{
 					fog.Emit((int)gridSize.x * (int)gridSize.y);
-					p = new ParticleSystem.Particle[fog.particleCount + 1];
-					l = fog.GetParticles(p);
+					fogParticles = new ParticleSystem.Particle[fog.particleCount + 1];
+					fogParticleCount = fog.GetParticles(fogParticles);
 					
 					int i = 0, iy = 0, ix = 0;
-					while(i < l)
+					while(i < fogParticleCount)
 					{
-						p[i].position = new Vector3(grid[ix, iy].nodePos.x, grid[ix, iy].nodePos.y + 5, grid[ix, iy].nodePos.z);
-						p[i].rotation = Random.Range(0, 359);
+						fogParticles[i].position = new Vector3(grid[ix, iy].nodePos.x, grid[ix, iy].nodePos.y + 5, grid[ix, iy].nodePos.z);
+						fogParticles[i].rotation = Random.Range(0, 359);
 						grid[ix, iy].fogColor = Color.grey;
 						
 						iy++;
@@ -245,15 +245,15 @@ public class s_AStar_Grid : MonoBehaviour
 						
 						++i;
 					}
-					fog.SetParticles(p, l);
+					fog.SetParticles(fogParticles, fogParticleCount);
 				}
 				else
 				{
 					int i = 0, iy = 0, ix = 0;
-					while(i < l)
+					while(i < fogParticleCount)
 					{
 						grid[ix, iy].CheckFog();
-						p[i].color = grid[ix, iy].fogColor;
+						fogParticles[i].color = grid[ix, iy].fogColor;
 						
 						iy++;
 						if(iy >= (int)gridSize.y)
@@ -264,21 +264,21 @@ public class s_AStar_Grid : MonoBehaviour
 						
 						++i;
 					}
-					fog.SetParticles(p, l);
+					fog.SetParticles(fogParticles, fogParticleCount);
 				}
 			}
 			else
 			{
-				if(l == 0)
+				if(fogParticleCount == 0)
 				{
 					fog.Emit((int)gridSize.x * (int)gridSize.y);
-					p = new ParticleSystem.Particle[fog.particleCount + 1];
-					l = fog.GetParticles(p);
+					fogParticles = new ParticleSystem.Particle[fog.particleCount + 1];
+					fogParticleCount = fog.GetParticles(fogParticles);
 					
 					int i = 0, iy = 0, ix = 0;
-					while(i < l)
+					while(i < fogParticleCount)
 					{
-						p[i].position = new Vector3(grid[ix, iy].nodePos.x, grid[ix, iy].nodePos.y + 0.1F, grid[ix, iy].nodePos.z);
+						fogParticles[i].position = new Vector3(grid[ix, iy].nodePos.x, grid[ix, iy].nodePos.y + 0.1F, grid[ix, iy].nodePos.z);
 						
 						grid[ix, iy].fogColor = Color.grey;
 						
@@ -291,15 +291,15 @@ public class s_AStar_Grid : MonoBehaviour
 						
 						++i;
 					}
-					fog.SetParticles(p, l);
+					fog.SetParticles(fogParticles, fogParticleCount);
 				}
 				else
 				{
 					int i = 0, iy = 0, ix = 0;
-					while(i < l)
+					while(i < fogParticleCount)
 					{
 						grid[ix, iy].CheckFog();
-						p[i].color = grid[ix, iy].fogColor;
+						fogParticles[i].color = grid[ix, iy].fogColor;
 						
 						iy++;
 						if(iy >= (int)gridSize.y)
@@ -310,7 +310,7 @@ public class s_AStar_Grid : MonoBehaviour
 						
 						++i;
 					}
-					fog.SetParticles(p, l);
+					fog.SetParticles(fogParticles, fogParticleCount);
 				}
 			}
 		}
@@ -482,18 +482,14 @@ public class s_AStar_Grid : MonoBehaviour
 								int y = currentNode.indexY;
 								if(x >= 0 && x < gridSize.x && y >= 0 && y < gridSize.y)
 								{
-									s_AStar_Node newCheck = grid[x, y];
-									
-									if(newCheck.isValid)
+									if(grid[x, y].isValid)
 										left = true;
 								}
 								
 								x = currentNode.indexX + 1;
 								if(x >= 0 && x < gridSize.x && y >= 0 && y < gridSize.y)
 								{
-									s_AStar_Node newCheck = grid[x, y];
-									
-									if(newCheck.isValid)
+									if(grid[x, y].isValid)
 										right = true;
 								}
 								
@@ -501,18 +497,14 @@ public class s_AStar_Grid : MonoBehaviour
 								y = currentNode.indexY - 1;
 								if(x >= 0 && x < gridSize.x && y >= 0 && y < gridSize.y)
 								{
-									s_AStar_Node newCheck = grid[x, y];
-									
-									if(newCheck.isValid)
+									if(grid[x, y].isValid)
 										down = true;
 								}
 								
 								y = currentNode.indexY + 1;
 								if(x >= 0 && x < gridSize.x && y >= 0 && y < gridSize.y)
 								{
-									s_AStar_Node newCheck = grid[x, y];
-									
-									if(newCheck.isValid)
+									if(grid[x, y].isValid)
 										up = true;
 								}
 							}
@@ -710,14 +702,14 @@ public class s_AStar_Grid : MonoBehaviour
 										
 										
 										//	Add the normal searchcells to the final grid
-										s_AStar_Node newNod = new s_AStar_Node();
-										newNod.isValid = grid[node.indexX, node.indexY].isValid;
-										newNod.nodePos = grid[node.indexX, node.indexY].nodePos;
-										newNod.indexX = node.indexX;
-										newNod.indexY = node.indexY;
+										s_AStar_Node pathNode = new s_AStar_Node();
+										pathNode.isValid = grid[node.indexX, node.indexY].isValid;
+										pathNode.nodePos = grid[node.indexX, node.indexY].nodePos;
+										pathNode.indexX = node.indexX;
+										pathNode.indexY = node.indexY;
 										
 										//	Add the node to our final path list
-										finalPath.Add(newNod);
+										finalPath.Add(pathNode);
 										
 										//	Set the newCell to the currentCell
 										node = newNode;
@@ -852,18 +844,14 @@ public class s_AStar_Grid : MonoBehaviour
 								int y = currentNode.indexY;
 								if(x >= 0 && x < gridSize.x && y >= 0 && y < gridSize.y)
 								{
-									s_AStar_Node newCheck = grid[x, y];
-									
-									if(newCheck.isValid)
+									if(grid[x, y].isValid)
 										left = true;
 								}
 								
 								x = currentNode.indexX + 1;
 								if(x >= 0 && x < gridSize.x && y >= 0 && y < gridSize.y)
 								{
-									s_AStar_Node newCheck = grid[x, y];
-									
-									if(newCheck.isValid)
+									if(grid[x, y].isValid)
 										right = true;
 								}
 								
@@ -871,18 +859,14 @@ public class s_AStar_Grid : MonoBehaviour
 								y = currentNode.indexY - 1;
 								if(x >= 0 && x < gridSize.x && y >= 0 && y < gridSize.y)
 								{
-									s_AStar_Node newCheck = grid[x, y];
-									
-									if(newCheck.isValid)
+									if(grid[x, y].isValid)
 										down = true;
 								}
 								
 								y = currentNode.indexY + 1;
 								if(x >= 0 && x < gridSize.x && y >= 0 && y < gridSize.y)
 								{
-									s_AStar_Node newCheck = grid[x, y];
-									
-									if(newCheck.isValid)
+									if(grid[x, y].isValid)
 										up = true;
 								}
 							}
@@ -1078,14 +1062,14 @@ public class s_AStar_Grid : MonoBehaviour
 										
 										
 										//	Add the normal searchcells to the final grid
-										s_AStar_Node newNod = new s_AStar_Node();
-										newNod.isValid = grid[node.indexX, node.indexY].isValid;
-										newNod.nodePos = grid[node.indexX, node.indexY].nodePos;
-										newNod.indexX = node.indexX;
-										newNod.indexY = node.indexY;
+										s_AStar_Node pathNode = new s_AStar_Node();
+										pathNode.isValid = grid[node.indexX, node.indexY].isValid;
+										pathNode.nodePos = grid[node.indexX, node.indexY].nodePos;
+										pathNode.indexX = node.indexX;
+										pathNode.indexY = node.indexY;
 										
 										//	Add the node to our final path list
-										mobFinalPath.Add(newNod);
+										mobFinalPath.Add(pathNode);
 										
 										//	Set the newCell to the currentCell
 										node = newNode;
@@ -1172,22 +1156,22 @@ public class s_AStar_Grid : MonoBehaviour
 
 		if(xResult >= 0 && xResult < gridSize.x && yResult >= 0 && yResult < gridSize.y)
 		{
-			s_AStar_Node tempNode;
+			s_AStar_Node node;
 			
 			if(grid[xResult, yResult] != null)
 			{
-				tempNode = grid[xResult, yResult];
+				node = grid[xResult, yResult];
 
 				if(isNeedValid)
 				{
 					int count = 0;
 
-					Vector3 pos = tempNode.nodePos;
+					Vector3 pos = node.nodePos;
 
 					int x = xResult;
 					int y = yResult;
 
-					while(!tempNode.isValid)
+					while(!node.isValid)
 					{
 						count++;
 						
@@ -1199,8 +1183,8 @@ public class s_AStar_Grid : MonoBehaviour
 						y = yResult;
 						if(x >= 0 && x < gridSize.x && y >= 0 && y < gridSize.y && grid[x, y].isValid)
 						{
-							tempNode = grid[x, y];
-							return tempNode;
+							node = grid[x, y];
+							return node;
 						}
 
 						//	CHECK X - 1
@@ -1208,8 +1192,8 @@ public class s_AStar_Grid : MonoBehaviour
 						y = yResult;
 						if(x >= 0 && x < gridSize.x && y >= 0 && y < gridSize.y && grid[x, y].isValid)
 						{
-							tempNode = grid[x, y];
-							return tempNode;
+							node = grid[x, y];
+							return node;
 						}
 
 						//	CHECK Y + 1
@@ -1217,8 +1201,8 @@ public class s_AStar_Grid : MonoBehaviour
 						x = xResult;
 						if(x >= 0 && x < gridSize.x && y >= 0 && y < gridSize.y && grid[x, y].isValid)
 						{
-							tempNode = grid[x, y];
-							return tempNode;
+							node = grid[x, y];
+							return node;
 						}
 
 						//	CHECK Y - 1
@@ -1226,19 +1210,19 @@ public class s_AStar_Grid : MonoBehaviour
 						x = xResult;
 						if(x >= 0 && x < gridSize.x && y >= 0 && y < gridSize.y && grid[x, y].isValid)
 						{
-							tempNode = grid[x, y];
-							return tempNode;
+							node = grid[x, y];
+							return node;
 						}
 					}
 				}
 			}
 			else
 			{
-				tempNode = null;
-				return tempNode;
+				node = null;
+				return node;
 			}
 			
-			return tempNode;
+			return node;
 		}
 
 		//	NODE CANT BE FOUND

@@ -57,10 +57,10 @@ public class s_AStar_Input : MonoBehaviour
 
 
     private Vector3 mapCamPos;
-    private bool buttonOld;
+    private bool wasMiniMapView;
 
     public bool isMenu;
-    private float i;
+    private float scrollZoom;
     public bool isLocked;
     public s_menu_ScoreTallyScroll scoreTally;
     private Vector2 startPosTwo;
@@ -81,8 +81,7 @@ public class s_AStar_Input : MonoBehaviour
         isMiniMapView = false;
         if(!isMenu)
         {
-            GameObject temp = GameObject.Find("p_gen_managerEconomy");
-            economyManager = temp.GetComponent<s_gen_managerEconomy>();
+            economyManager = GameObject.Find("p_gen_managerEconomy").GetComponent<s_gen_managerEconomy>();
             buttonManager = FindObjectOfType(typeof(s_gen_managerButton)) as s_gen_managerButton;
             miniMapCamera = FindObjectOfType(typeof(s_MiniMapCam)) as s_MiniMapCam;
         }
@@ -119,7 +118,7 @@ public class s_AStar_Input : MonoBehaviour
         {
             if(Input.GetKeyUp(KeyCode.Escape))
             {
-                Application.LoadLevel(1);
+                Application.LoadLevel((int)LevelOrder.Game);
             }
             isTap = true;
             isTwoTap = true;
@@ -157,7 +156,7 @@ public class s_AStar_Input : MonoBehaviour
             s_gen_managerGame.isShowtime = false;
             MenuClick();
         }
-        if(s_gen_managerGame.isShowtime && isMiniMapView != buttonOld)
+        if(s_gen_managerGame.isShowtime && isMiniMapView != wasMiniMapView)
         {
             if(isMiniMapView)
             {
@@ -171,7 +170,7 @@ public class s_AStar_Input : MonoBehaviour
                 buttonManager.CamPlacementState(false);
             }
         }
-        buttonOld = isMiniMapView;
+        wasMiniMapView = isMiniMapView;
     }
     #region Test
 	private float maxZoomMain = 30f;
@@ -409,9 +408,8 @@ public class s_AStar_Input : MonoBehaviour
     {
         if(isMiniMap)
         {
-            Vector3 temp = GetWorldPosition(clickPos, miniMapCamera.camera);
-            Vector3 heightCheck = new Vector3(temp.x + camOffset.x, mainCamera.transform.position.y, temp.z + camOffset.y);
-            mainCamera.transform.position = heightCheck;
+            Vector3 worldPos = GetWorldPosition(clickPos, miniMapCamera.camera);
+            mainCamera.transform.position = new Vector3(worldPos.x + camOffset.x, mainCamera.transform.position.y, worldPos.z + camOffset.y);
         }
         if(isButton)
         {
@@ -428,22 +426,22 @@ public class s_AStar_Input : MonoBehaviour
         }
         if(!isButton && !isMiniMap)
         {			
-            s_AStar_Node tempNode;
+            s_AStar_Node clickedNode;
 			if(s_gen_managerGame.isShowtime)
 			{
 				if(buttonActive == ButtonActive.CamPlacement)
 				{
-					tempNode = gridBig.GetNode(GetWorldPosition(clickPos, miniMapCamera.GetComponent<Camera>()), true);
+					clickedNode = gridBig.GetNode(GetWorldPosition(clickPos, miniMapCamera.GetComponent<Camera>()), true);
 
 				}
 				else
 				{
-					tempNode = gridBig.GetNode(GetWorldPosition(clickPos, mainCamera.camera), true);
+					clickedNode = gridBig.GetNode(GetWorldPosition(clickPos, mainCamera.camera), true);
 				}
 			}
 			else
 			{
-				tempNode = gridBig.GetNode(GetWorldPosition(clickPos, miniMapCamera.GetComponent<Camera>()), true);
+				clickedNode = gridBig.GetNode(GetWorldPosition(clickPos, miniMapCamera.GetComponent<Camera>()), true);
 			}
 			if(s_gen_managerGame.isShowtime)
 			{
@@ -465,13 +463,13 @@ public class s_AStar_Input : MonoBehaviour
 				if(buttonActive == ButtonActive.HealthPlacement)
 				{
 					economyManager.BroadcastMessage("PlacedHealth", SendMessageOptions.DontRequireReceiver);
-					s_medkits tempHealth = Instantiate(healthObj, tempNode.nodePos, Quaternion.identity) as s_medkits;
-                    tempHealth.node = tempNode;
-                    tempHealth.transform.rotation = Quaternion.Euler(-90.0f, Random.Range(0,180),0);
-                    s_AStar_DeadZ deadZone = tempHealth.GetComponent<s_AStar_DeadZ>();
+					s_medkits medkit = Instantiate(healthObj, clickedNode.nodePos, Quaternion.identity) as s_medkits;
+                    medkit.node = clickedNode;
+                    medkit.transform.rotation = Quaternion.Euler(-90.0f, Random.Range(0,180),0);
+                    s_AStar_DeadZ deadZone = medkit.GetComponent<s_AStar_DeadZ>();
                     deadZone.gridBig = gridBig;
-                    deadZone.nodeBig = tempNode;
-                    s_LevelObjectList.medkits.Add(tempHealth);
+                    deadZone.nodeBig = clickedNode;
+                    s_LevelObjectList.medkits.Add(medkit);
                     buttonActive = ButtonActive.None;
 					guiAudio.clip = itemPlace;
                     guiAudio.pitch = Random.Range(0.8f,1.2f);
@@ -481,13 +479,13 @@ public class s_AStar_Input : MonoBehaviour
 				if(buttonActive == ButtonActive.WeaponPlacement)
 				{
 					economyManager.BroadcastMessage("PlacedWeapon", SendMessageOptions.DontRequireReceiver);
-					s_firearms tempWeapon = Instantiate(weaponObj, tempNode.nodePos+ new Vector3(0,0.6f, 0), Quaternion.identity) as s_firearms;
-                    tempWeapon.node = tempNode;
-                    tempWeapon.transform.rotation = Quaternion.Euler(90.0f, Random.Range(0,180),0);
-                    s_AStar_DeadZ deadZone = tempWeapon.GetComponent<s_AStar_DeadZ>();
+					s_firearms firearm = Instantiate(weaponObj, clickedNode.nodePos+ new Vector3(0,0.6f, 0), Quaternion.identity) as s_firearms;
+                    firearm.node = clickedNode;
+                    firearm.transform.rotation = Quaternion.Euler(90.0f, Random.Range(0,180),0);
+                    s_AStar_DeadZ deadZone = firearm.GetComponent<s_AStar_DeadZ>();
                     deadZone.gridBig = gridBig;
-                    deadZone.nodeBig = tempNode;
-                    s_LevelObjectList.firearms.Add(tempWeapon);
+                    deadZone.nodeBig = clickedNode;
+                    s_LevelObjectList.firearms.Add(firearm);
                     buttonActive = ButtonActive.None;
 					guiAudio.clip = itemPlace;
 					guiAudio.pitch = Random.Range(0.8f,1.2f);
@@ -503,28 +501,28 @@ public class s_AStar_Input : MonoBehaviour
 			{
 				if(buttonActive == ButtonActive.RoadblockPlacement)
 				{
-					s_AStar_Node tempA = gridBig.grid[tempNode.indexX - 1, tempNode.indexY];
-					s_AStar_Node tempC = gridBig.grid[tempNode.indexX, tempNode.indexY + 1];
-					s_AStar_Node tempD = gridBig.grid[tempNode.indexX + 1, tempNode.indexY];
-					s_AStar_Node tempE = gridBig.grid[tempNode.indexX, tempNode.indexY - 1];
+					s_AStar_Node leftNode = gridBig.grid[clickedNode.indexX - 1, clickedNode.indexY];
+					s_AStar_Node upNode = gridBig.grid[clickedNode.indexX, clickedNode.indexY + 1];
+					s_AStar_Node rightNode = gridBig.grid[clickedNode.indexX + 1, clickedNode.indexY];
+					s_AStar_Node downNode = gridBig.grid[clickedNode.indexX, clickedNode.indexY - 1];
 					bool fail = true;
-					if(!tempA.isValid || !tempD.isValid)
+					if(!leftNode.isValid || !rightNode.isValid)
 					{
-						if(!tempC.isValid || !tempE.isValid)
+						if(!upNode.isValid || !downNode.isValid)
 						{
 						}
 						else
 						{
 							fail = false;
-							s_gen_saveData.LogEvent("Placed Roadblock @ " + tempNode.nodePos.ToString());
+							s_gen_saveData.LogEvent("Placed Roadblock @ " + clickedNode.nodePos.ToString());
 							economyManager.episodeRoadblocks--;
-							GameObject tempBlock = Instantiate(roadblockObj, tempNode.nodePos, Quaternion.Euler(new Vector3(0,90 + (Random.Range(-1,2))*10,0))) as GameObject;
+							GameObject roadblock = Instantiate(roadblockObj, clickedNode.nodePos, Quaternion.Euler(new Vector3(0,90 + (Random.Range(-1,2))*10,0))) as GameObject;
 							
-							s_Roadblock tempScript = tempBlock.GetComponent<s_Roadblock>();
-							tempScript.nodes.Add(tempA);
-							tempScript.nodes.Add(tempNode);
-							tempScript.nodes.Add(tempD);
-							tempScript.PlaceRoadblock();
+							s_Roadblock roadblockScript = roadblock.GetComponent<s_Roadblock>();
+							roadblockScript.nodes.Add(leftNode);
+							roadblockScript.nodes.Add(clickedNode);
+							roadblockScript.nodes.Add(rightNode);
+							roadblockScript.PlaceRoadblock();
 							if(economyManager.episodeRoadblocks <= 0)
 							{
 								buttonActive = ButtonActive.None;
@@ -535,24 +533,24 @@ public class s_AStar_Input : MonoBehaviour
 							
 						}
 					}
-					else if(!tempC.isValid || !tempE.isValid)
+					else if(!upNode.isValid || !downNode.isValid)
 					{
-						if(!tempA.isValid || !tempD.isValid)
+						if(!leftNode.isValid || !rightNode.isValid)
 						{
 						}
 						else
 						{
 							fail = false;
-							s_gen_saveData.LogEvent("Placed Roadblock @ " + tempNode.nodePos.ToString());
+							s_gen_saveData.LogEvent("Placed Roadblock @ " + clickedNode.nodePos.ToString());
 							economyManager.episodeRoadblocks--;
 
-							GameObject tempBlock = Instantiate(roadblockObj, tempNode.nodePos, Quaternion.Euler(new Vector3(0,0 + (Random.Range(-1,2))*10,0))) as GameObject;
+							GameObject roadblock = Instantiate(roadblockObj, clickedNode.nodePos, Quaternion.Euler(new Vector3(0,0 + (Random.Range(-1,2))*10,0))) as GameObject;
 							
-							s_Roadblock tempScript = tempBlock.GetComponent<s_Roadblock>();
-							tempScript.nodes.Add(tempE);
-							tempScript.nodes.Add(tempNode);
-							tempScript.nodes.Add(tempC);
-							tempScript.PlaceRoadblock();
+							s_Roadblock roadblockScript = roadblock.GetComponent<s_Roadblock>();
+							roadblockScript.nodes.Add(downNode);
+							roadblockScript.nodes.Add(clickedNode);
+							roadblockScript.nodes.Add(upNode);
+							roadblockScript.PlaceRoadblock();
 							if(economyManager.episodeRoadblocks <= 0)
 							{
 								buttonActive = ButtonActive.None;
@@ -584,8 +582,7 @@ public class s_AStar_Input : MonoBehaviour
 
     public IEnumerator HealthPlacementCooldown()
     {
-        GameObject temp = GameObject.Find("p_gen_managerEconomy");
-        s_gen_managerButton buttonManager = temp.GetComponent<s_gen_managerButton>();
+        s_gen_managerButton buttonManager = GameObject.Find("p_gen_managerEconomy").GetComponent<s_gen_managerButton>();
         buttonManager.ShowHealthPlacement.SetActiveRecursively(false);
         yield return new WaitForSeconds(HeatlhCooldownTime);
         buttonManager.ShowHealthPlacement.SetActiveRecursively(true);
@@ -593,8 +590,7 @@ public class s_AStar_Input : MonoBehaviour
 
     public IEnumerator WeaponPlacementCooldown()
     {
-        GameObject temp = GameObject.Find("p_gen_managerEconomy");
-        s_gen_managerButton buttonManager = temp.GetComponent<s_gen_managerButton>();
+        s_gen_managerButton buttonManager = GameObject.Find("p_gen_managerEconomy").GetComponent<s_gen_managerButton>();
         buttonManager.ShowWeaponPlacement.SetActiveRecursively(false);
         yield return new WaitForSeconds(WeaponCooldownTime);
         buttonManager.ShowWeaponPlacement.SetActiveRecursively(true);
@@ -709,30 +705,30 @@ public class s_AStar_Input : MonoBehaviour
             {
 				if(isZoomAllowed)
 				{
-					Vector3 tempLerp = miniMapCamera.transform.position;
+					Vector3 lerpTarget = miniMapCamera.transform.position;
 					if(Input.GetAxis("Mouse ScrollWheel") < 0) {
-						if(i < 0)
+						if(scrollZoom < 0)
 						{
-							i = 0;
+							scrollZoom = 0;
 						}
-						i += Input.GetAxis("Mouse ScrollWheel") * zoomSpeed;
-						Vector3 temp = GetWorldPosition(clickPos, miniMapCamera.camera);
-						tempLerp = new Vector3(temp.x + camOffset.x,
-						                       miniMapCamera.transform.position.y, temp.z + camOffset.y);
-						miniMapCamera.camera.orthographicSize = Mathf.Lerp(minZoom, maxZoom, i);
-						miniMapCamera.transform.position = Vector3.Lerp(mapCamPos, tempLerp, i);
+						scrollZoom += Input.GetAxis("Mouse ScrollWheel") * zoomSpeed;
+						Vector3 worldPos = GetWorldPosition(clickPos, miniMapCamera.camera);
+						lerpTarget = new Vector3(worldPos.x + camOffset.x,
+						                       miniMapCamera.transform.position.y, worldPos.z + camOffset.y);
+						miniMapCamera.camera.orthographicSize = Mathf.Lerp(minZoom, maxZoom, scrollZoom);
+						miniMapCamera.transform.position = Vector3.Lerp(mapCamPos, lerpTarget, scrollZoom);
 					}
 					if(Input.GetAxis("Mouse ScrollWheel") > 0) {
-						if(i > 1)
+						if(scrollZoom > 1)
 						{
-							i = 1;
+							scrollZoom = 1;
 						}
-						i += Input.GetAxis("Mouse ScrollWheel") * zoomSpeed;
-						Vector3 temp = GetWorldPosition(clickPos, miniMapCamera.camera);
-						tempLerp = new Vector3(temp.x + camOffset.x,
-						                       miniMapCamera.transform.position.y, temp.z + camOffset.y);
-						miniMapCamera.camera.orthographicSize = Mathf.Lerp(minZoom, maxZoom, i);
-						miniMapCamera.transform.position = Vector3.Lerp(mapCamPos, tempLerp, i);
+						scrollZoom += Input.GetAxis("Mouse ScrollWheel") * zoomSpeed;
+						Vector3 worldPos = GetWorldPosition(clickPos, miniMapCamera.camera);
+						lerpTarget = new Vector3(worldPos.x + camOffset.x,
+						                       miniMapCamera.transform.position.y, worldPos.z + camOffset.y);
+						miniMapCamera.camera.orthographicSize = Mathf.Lerp(minZoom, maxZoom, scrollZoom);
+						miniMapCamera.transform.position = Vector3.Lerp(mapCamPos, lerpTarget, scrollZoom);
 					}
 				}
             }
@@ -741,21 +737,21 @@ public class s_AStar_Input : MonoBehaviour
 				if(isZoomAllowed)
 				{
 					if(Input.GetAxis("Mouse ScrollWheel") < 0) {
-						if(i < 0)
+						if(scrollZoom < 0)
 						{
-							i = 0;
+							scrollZoom = 0;
 						}
-						i += Input.GetAxis("Mouse ScrollWheel") * zoomSpeed;
-						mainCamera.fieldOfView = Mathf.Lerp(minZoomMain, maxZoomMain, i);
+						scrollZoom += Input.GetAxis("Mouse ScrollWheel") * zoomSpeed;
+						mainCamera.fieldOfView = Mathf.Lerp(minZoomMain, maxZoomMain, scrollZoom);
 						
 					}
 					if(Input.GetAxis("Mouse ScrollWheel") > 0) {
-						if(i > 1)
+						if(scrollZoom > 1)
 						{
-							i = 1;
+							scrollZoom = 1;
 						}
-						i += Input.GetAxis("Mouse ScrollWheel") * zoomSpeed;
-						mainCamera.fieldOfView = Mathf.Lerp(minZoomMain, maxZoomMain, i);
+						scrollZoom += Input.GetAxis("Mouse ScrollWheel") * zoomSpeed;
+						mainCamera.fieldOfView = Mathf.Lerp(minZoomMain, maxZoomMain, scrollZoom);
 					}
 				}
             }
@@ -918,7 +914,7 @@ public class s_AStar_Input : MonoBehaviour
                 }
             }
 
-            float tempZoom = 0f;
+            float zoomDelta = 0f;
 			if(Input.touchCount == 2)
 			{
 				// Store both touches.
@@ -936,7 +932,7 @@ public class s_AStar_Input : MonoBehaviour
 
 					// Find the difference in the distances between each frame.
 					float deltaMagnitudeDiff = touchDeltaMag - prevTouchDeltaMag;
-					tempZoom = deltaMagnitudeDiff * zoomSpeed *0.003f;
+					zoomDelta = deltaMagnitudeDiff * zoomSpeed *0.003f;
 				}
 
                 if(isMiniMapView || !s_gen_managerGame.isShowtime)
@@ -951,7 +947,7 @@ public class s_AStar_Input : MonoBehaviour
                         {
                             miniMapCamZoom = 1f;
                         }
-                        miniMapCamZoom += tempZoom;
+                        miniMapCamZoom += zoomDelta;
 
                     }
                 }
@@ -965,7 +961,7 @@ public class s_AStar_Input : MonoBehaviour
                     {
                         mainCamZoom = 1f;
                     }
-                    mainCamZoom += tempZoom;
+                    mainCamZoom += zoomDelta;
                 }
             }
 
