@@ -278,15 +278,15 @@ public class s_AStar_Mob_Control : MonoBehaviour
                 else
                 {
                     target = moveTarget;
-                    float t = 0;
+                    float threshold = 0;
                     foreach (s_AStar_Unit u in mob)
                     {
-                        float i = Random.Range(0.0f, 1.0f);
-                        if (i > t)
+                        float roll = Random.Range(0.0f, 1.0f);
+                        if (roll > threshold)
                         {
                             u.RunMoveVisual();
                         }
-                        t += 0.25f;
+                        threshold += 0.25f;
                     }
                 }
             }
@@ -595,15 +595,15 @@ public class s_AStar_Mob_Control : MonoBehaviour
                         {
                             if (contestants.mob[i].nodeBig.indexX >= gridMin.indexX && contestants.mob[i].nodeBig.indexX <= gridMax.indexX && contestants.mob[i].nodeBig.indexY >= gridMin.indexY && contestants.mob[i].nodeBig.indexY <= gridMax.indexY)
                             {
-                                float t = 0;
+                                float threshold = 0;
                                 foreach (s_AStar_Unit u in mob)
                                 {
-                                    float e = Random.Range(0.0f, 1.0f);
-                                    if (e > t)
+                                    float roll = Random.Range(0.0f, 1.0f);
+                                    if (roll > threshold)
                                     {
                                         u.RunSpottedVisual();
                                     }
-                                    t += 0.5f;
+                                    threshold += 0.5f;
                                 }
                                 contestants.state = NeedState.Defend;
                                 if (!contestants.attackingMobs.Contains(this))
@@ -890,15 +890,15 @@ public class s_AStar_Mob_Control : MonoBehaviour
         nearestMedkitNode = null;
         if (s_LevelObjectList.medkits.Count > 0)
         {
-            foreach (s_medkits f in s_LevelObjectList.medkits)
+            foreach (s_medkits m in s_LevelObjectList.medkits)
             {
-                if (f.isSeenByCon)
+                if (m.isSeenByCon)
                 {
-                    float tempDist = Vector3.Distance(f.transform.position, mob[0].transform.position);
+                    float tempDist = Vector3.Distance(m.transform.position, mob[0].transform.position);
                     if (tempDist < closestDistance)
                     {
                         closestDistance = tempDist;
-                        nearestMedkitNode = f;
+                        nearestMedkitNode = m;
                     }
                 }
             }

@@ -389,7 +389,7 @@ public class s_AStar_Unit : MonoBehaviour
         {
             if (nodeBig != null)
             {
-                if ((object)nodeBig != (object)oldNode)
+                if (nodeBig != oldNode)
                 {
                     if (oldNode != null)
                     {
@@ -411,7 +411,7 @@ public class s_AStar_Unit : MonoBehaviour
         //Removing cells from camera
         if (isContestant)
         {
-            if ((object)nodeBig != (object)oldNode)
+            if (nodeBig != oldNode)
             {
                 if (nodeBig != null)
                 {

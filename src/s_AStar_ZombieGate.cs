@@ -233,14 +233,14 @@ public class s_AStar_ZombieGate : MonoBehaviour
 
 	void SetGateSettings()
 	{
-		s_AStar_Node testMin = gridBig.GetNode(spawnAreaMin.position, true);
-		s_AStar_Node testMax = gridBig.GetNode(spawnAreaMax.position, true);
+		s_AStar_Node minNode = gridBig.GetNode(spawnAreaMin.position, true);
+		s_AStar_Node maxNode = gridBig.GetNode(spawnAreaMax.position, true);
 
-		if (testMin != null && testMax != null)
+		if (minNode != null && maxNode != null)
 		{
-			for (int x = testMin.indexX; x <= testMax.indexX; x++)
+			for (int x = minNode.indexX; x <= maxNode.indexX; x++)
 			{
-				spawnArea.Add(gridBig.grid[x, testMin.indexY]);
+				spawnArea.Add(gridBig.grid[x, minNode.indexY]);
 			}
 		}
 		else
@@ -306,25 +306,25 @@ public class s_AStar_ZombieGate : MonoBehaviour
 			gateAudioSource.Play();
 
 			isGateOpening = true;
-			float test = 0;
-			while (test < 1)
+			float progress = 0;
+			while (progress < 1)
 			{
-				test += Time.deltaTime*5;
-				gateObj.position = Vector3.Lerp(gateStartPos, gateStartPos + new Vector3(0, 6, 0), test);
+				progress += Time.deltaTime*5;
+				gateObj.position = Vector3.Lerp(gateStartPos, gateStartPos + new Vector3(0, 6, 0), progress);
 				yield return null;
 			}
-			test = 1 ;
+			progress = 1 ;
 			gateObj.position = gateStartPos + new Vector3(0, 6, 0);
 
 			yield return new WaitForSeconds(2.5f);
 
-			while (test > 0)
+			while (progress > 0)
 			{
-				test -= Time.deltaTime * 3;
-				gateObj.position = Vector3.Lerp(gateStartPos, gateStartPos + new Vector3(0, 6, 0), test);
+				progress -= Time.deltaTime * 3;
+				gateObj.position = Vector3.Lerp(gateStartPos, gateStartPos + new Vector3(0, 6, 0), progress);
 				yield return null;
 			}
-			test = 0;
+			progress = 0;
 			gateObj.position = gateStartPos;
 			isGateOpening = false;
 		}
