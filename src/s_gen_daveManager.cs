@@ -77,15 +77,15 @@ public class s_gen_daveManager : MonoBehaviour {
 	}
 
 	// Puts the object on Dave's left (right) or right (!right) side; text is moved, never mirrored
-	void Mirror(Transform obj, bool right, bool isFlipScale) {
+	void Mirror(Transform target, bool right, bool isFlipScale) {
 		float side = right ? -1f : 1f;
-		Vector3 pos = obj.localPosition;
+		Vector3 pos = target.localPosition;
 		pos.x = side * Mathf.Abs(pos.x);
-		obj.localPosition = pos;
+		target.localPosition = pos;
 		if(isFlipScale) {
-			Vector3 scale = obj.localScale;
+			Vector3 scale = target.localScale;
 			scale.x = side * Mathf.Abs(scale.x);
-			obj.localScale = scale;
+			target.localScale = scale;
 		}
 	}
 

@@ -105,14 +105,14 @@ public class s_gen_managerEconomy : MonoBehaviour {
 	
 	private void FixedUpdate() {
 		
-		float tempTime = currentTime % 60.0f;
+		float seconds = currentTime % 60.0f;
 		
-		string seconds2 = tempTime.ToString();
-		if (tempTime < 10.0f) {
-			seconds2 = "0" + tempTime.ToString();
+		string secondsText = seconds.ToString();
+		if (seconds < 10.0f) {
+			secondsText = "0" + seconds.ToString();
 		}
 		
-		float tempTime2 = (int) (currentTime / 60);
+		float minutes = (int) (currentTime / 60);
 		
 		if (s_gen_managerGame.isShowtime) {	
 			budgetText.text = currentBudget.ToString();
@@ -121,8 +121,8 @@ public class s_gen_managerEconomy : MonoBehaviour {
 			ratingsText.text = "< " + ((int) currentRatings).ToString() + " %";
 			ratingsText2.text = "< " + ((int) currentRatings).ToString() + " %";
 			
-			timerText.text = tempTime2.ToString() + ":" + seconds2;
-			timerText2.text = tempTime2.ToString() + ":" + seconds2;
+			timerText.text = minutes.ToString() + ":" + secondsText;
+			timerText2.text = minutes.ToString() + ":" + secondsText;
 			
 			fillCamCostText.text = "$" + fillCameraCost.ToString();
 		}
@@ -246,11 +246,11 @@ public class s_gen_managerEconomy : MonoBehaviour {
 		s_gen_saveData.LogEvent("Final Economy : Budget = " + currentBudget.ToString() + " Ratings = " + currentRatings.ToString());
 	}
 	
-	private float CalculateRatingsMultiplier(float tempRatings) {
+	private float CalculateRatingsMultiplier(float ratings) {
 		
-		float ratingsNormal = (tempRatings / 100.0f);
-		float ratingsNormalTimes10 = (ratingsNormal * 12.0f);
-		float ratingsReadyForEquation = (ratingsNormalTimes10 - 6.0f);
+		float ratingsNormal = (ratings / 100.0f);
+		float ratingsNormalTimes12 = (ratingsNormal * 12.0f);
+		float ratingsReadyForEquation = (ratingsNormalTimes12 - 6.0f);
 		float mathPow = (Mathf.Pow(mathCon, -ratingsReadyForEquation));
 		float mathPowPlus1 = (mathPow + 1.0f);
 		float tempMul = (1.0f / mathPowPlus1);

@@ -197,9 +197,9 @@ public class s_gen_managerGame : MonoBehaviour {
 					}
 					
 					else {						
-						GameObject temp = nodeList[node].gameObject;
+						GameObject nodeObject = nodeList[node].gameObject;
 						nodeList.RemoveAt(node);
-						DestroyImmediate(temp);
+						DestroyImmediate(nodeObject);
 						node--;
 					}
 					
@@ -218,9 +218,9 @@ public class s_gen_managerGame : MonoBehaviour {
 				}
 				
 				if (nodeList[n].nextNode.Count <= 0) {
-					GameObject temp = nodeList[n].gameObject;
+					GameObject nodeObject = nodeList[n].gameObject;
 					nodeList.Remove(nodeList[n]);
-					DestroyImmediate(temp);
+					DestroyImmediate(nodeObject);
 					n--;
 				}
 			}
@@ -310,15 +310,15 @@ public class s_gen_managerGame : MonoBehaviour {
 					
 					Transform[] conts = contestantText[c].GetComponentsInChildren<Transform>();			
 		
-					foreach(Transform obj in conts) {
-						if (obj.name == "Cont_WeaponAmmo" + (c + 1).ToString()) {					
-							contestantMob.mob[c].ammoText = obj.GetComponent<TextMesh>();
+					foreach(Transform child in conts) {
+						if (child.name == "Cont_WeaponAmmo" + (c + 1).ToString()) {					
+							contestantMob.mob[c].ammoText = child.GetComponent<TextMesh>();
 						}
-						if (obj.name == "Cont_Health" + (c + 1).ToString()) {					
-							contestantMob.mob[c].healthText = obj.GetComponent<TextMesh>();
+						if (child.name == "Cont_Health" + (c + 1).ToString()) {					
+							contestantMob.mob[c].healthText = child.GetComponent<TextMesh>();
 						}
-						if (obj.name == "Cont_WeaponIcon" + (c + 1).ToString()) {					
-							contestantMob.mob[c].weaponIcon = obj.GetComponent<Renderer>();
+						if (child.name == "Cont_WeaponIcon" + (c + 1).ToString()) {					
+							contestantMob.mob[c].weaponIcon = child.GetComponent<Renderer>();
 						}						
 					}
 					

@@ -23,8 +23,8 @@ public class s_gen_managerTimerVisual : MonoBehaviour {
 	}
 	
 	private void Update() {
-		float i = economyManager.currentTimeF / economyManager.episodeTime;
-		lerpTarget.position = Vector3.Lerp(endPos.position, startPos.position, i);
+		float timeLeftFraction = economyManager.currentTimeF / economyManager.episodeTime;
+		lerpTarget.position = Vector3.Lerp(endPos.position, startPos.position, timeLeftFraction);
 		
 		if (isPauseTimer) {
 			runnerVisual.position = lerpTarget.position;

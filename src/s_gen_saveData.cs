@@ -115,8 +115,7 @@ public class s_gen_saveData : MonoBehaviour
 
         tlsData = Application.persistentDataPath.ToString() + "/save/TLSTestData.txt";
 
-        FileStream rfile = File.OpenWrite(tlsData);
-        rfile.Close();
+        File.OpenWrite(tlsData).Close();
 
         //read game data
         ReadGameData();
@@ -143,7 +142,7 @@ public class s_gen_saveData : MonoBehaviour
     IEnumerator StartGame()
     {
         yield return new WaitForSeconds(2);
-        Application.LoadLevel(1);
+        Application.LoadLevel((int)LevelOrder.Game);
     }
 
     public static void UnlockAllLvls()
@@ -308,29 +307,29 @@ public class s_gen_saveData : MonoBehaviour
                 {
                     if (lineSplit[0] == "Session")
                     {
-                        int temp = 1;
+                        int parsed = 1;
 
-                        if (int.TryParse(lineSplit[1], out temp))
+                        if (int.TryParse(lineSplit[1], out parsed))
                         {
-                            sessionNum = temp;
+                            sessionNum = parsed;
                         }
                     }
                     if (lineSplit[0] == "CurrentLvl")
                     {
-                        int temp = 2;
+                        int parsed = 2;
 
-                        if (int.TryParse(lineSplit[1], out temp))
+                        if (int.TryParse(lineSplit[1], out parsed))
                         {
-                            currentLvl = temp;
+                            currentLvl = parsed;
                         }
                     }
                     if (lineSplit[0] == "lvl_01_BestScore")
                     {
-                        int temp = 1;
+                        int parsed = 1;
 
-                        if (int.TryParse(lineSplit[1], out temp))
+                        if (int.TryParse(lineSplit[1], out parsed))
                         {
-                            lvl_01_BestScore = temp;
+                            lvl_01_BestScore = parsed;
                         }
                     }
                     if (lineSplit[0] == "lvl_01_TuteComplete")
@@ -401,11 +400,11 @@ public class s_gen_saveData : MonoBehaviour
                     }
                     if (lineSplit[0] == "lvl_02_BestScore")
                     {
-                        int temp = 1;
+                        int parsed = 1;
 
-                        if (int.TryParse(lineSplit[1], out temp))
+                        if (int.TryParse(lineSplit[1], out parsed))
                         {
-                            lvl_02_BestScore = temp;
+                            lvl_02_BestScore = parsed;
                         }
                     }
                     if (lineSplit[0] == "lvl_02_TuteComplete")
@@ -476,11 +475,11 @@ public class s_gen_saveData : MonoBehaviour
                     }
                     if (lineSplit[0] == "lvl_03_BestScore")
                     {
-                        int temp = 1;
+                        int parsed = 1;
 
-                        if (int.TryParse(lineSplit[1], out temp))
+                        if (int.TryParse(lineSplit[1], out parsed))
                         {
-                            lvl_03_BestScore = temp;
+                            lvl_03_BestScore = parsed;
                         }
                     }
                     if (lineSplit[0] == "lvl_03_TuteComplete")
@@ -551,11 +550,11 @@ public class s_gen_saveData : MonoBehaviour
                     }
                     if (lineSplit[0] == "lvl_04_BestScore")
                     {
-                        int temp = 1;
+                        int parsed = 1;
 
-                        if (int.TryParse(lineSplit[1], out temp))
+                        if (int.TryParse(lineSplit[1], out parsed))
                         {
-                            lvl_04_BestScore = temp;
+                            lvl_04_BestScore = parsed;
                         }
                     }
                     if (lineSplit[0] == "lvl_04_TuteComplete")
@@ -626,11 +625,11 @@ public class s_gen_saveData : MonoBehaviour
                     }
                     if (lineSplit[0] == "lvl_05_BestScore")
                     {
-                        int temp = 1;
+                        int parsed = 1;
 
-                        if (int.TryParse(lineSplit[1], out temp))
+                        if (int.TryParse(lineSplit[1], out parsed))
                         {
-                            lvl_05_BestScore = temp;
+                            lvl_05_BestScore = parsed;
                         }
                     }
                     if (lineSplit[0] == "lvl_05_TuteComplete")
@@ -701,11 +700,11 @@ public class s_gen_saveData : MonoBehaviour
                     }
                     if (lineSplit[0] == "lvl_06_BestScore")
                     {
-                        int temp = 1;
+                        int parsed = 1;
 
-                        if (int.TryParse(lineSplit[1], out temp))
+                        if (int.TryParse(lineSplit[1], out parsed))
                         {
-                            lvl_06_BestScore = temp;
+                            lvl_06_BestScore = parsed;
                         }
                     }
                     if (lineSplit[0] == "lvl_06_TuteComplete")
@@ -776,11 +775,11 @@ public class s_gen_saveData : MonoBehaviour
                     }
                     if (lineSplit[0] == "lvl_07_BestScore")
                     {
-                        int temp = 1;
+                        int parsed = 1;
 
-                        if (int.TryParse(lineSplit[1], out temp))
+                        if (int.TryParse(lineSplit[1], out parsed))
                         {
-                            lvl_07_BestScore = temp;
+                            lvl_07_BestScore = parsed;
                         }
                     }
                     if (lineSplit[0] == "lvl_07_TuteComplete")
@@ -851,11 +850,11 @@ public class s_gen_saveData : MonoBehaviour
                     }
                     if (lineSplit[0] == "lvl_08_BestScore")
                     {
-                        int temp = 1;
+                        int parsed = 1;
 
-                        if (int.TryParse(lineSplit[1], out temp))
+                        if (int.TryParse(lineSplit[1], out parsed))
                         {
-                            lvl_08_BestScore = temp;
+                            lvl_08_BestScore = parsed;
                         }
                     }
                     if (lineSplit[0] == "lvl_08_TuteComplete")
