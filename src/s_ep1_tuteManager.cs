@@ -487,24 +487,24 @@ public class s_ep1_tuteManager : MonoBehaviour {
 		float t 		= 0;
 		float panSpeed 	= 0.4f;
 
-		float tempX 	= contestant1.lastContestantDeathPosition.x;
-		float tempY 	= gameCamera.position.y;
-		float tempZ 	= contestant1.lastContestantDeathPosition.z - 12;
+		float targetX 	= contestant1.lastContestantDeathPosition.x;
+		float targetY 	= gameCamera.position.y;
+		float targetZ 	= contestant1.lastContestantDeathPosition.z - 12;
 		
-		Vector3 temp 	= new Vector3(tempX, tempY, tempZ);
+		Vector3 targetPos 	= new Vector3(targetX, targetY, targetZ);
 		
 		Vector3 camStart = gameCamera.position;
 		
 		while(t < 1)
 		{
 			t+= s_gen_time.delta * panSpeed;
-			Vector3 newPos = Vector3.Lerp(camStart, temp, t);
+			Vector3 newPos = Vector3.Lerp(camStart, targetPos, t);
 			gameCamera.position = Vector3.Lerp(gameCamera.position, newPos, t);
 			
 			yield return null;
 		}
 		
-		gameCamera.position = temp;
+		gameCamera.position = targetPos;
 		
 		dave.gameObject.SetActiveRecursively(true);
 		dave.MoveDaveOnLeft(1f);

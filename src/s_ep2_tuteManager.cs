@@ -90,12 +90,11 @@ public class s_ep2_tuteManager : MonoBehaviour
 		
 		if (isFocusContestants)
 		{
-			float tempX = contestants.position.x;
-			float tempY = gameCamera.position.y;
-			float tempZ = contestants.position.z - 6;
-			Vector3 temp = new Vector3(tempX, tempY, tempZ);
+			float targetX = contestants.position.x;
+			float targetY = gameCamera.position.y;
+			float targetZ = contestants.position.z - 6;
 			
-			gameCamera.position = temp;
+			gameCamera.position = new Vector3(targetX, targetY, targetZ);
 		}
 	}
 	
@@ -401,10 +400,10 @@ public class s_ep2_tuteManager : MonoBehaviour
 		float t = 0;
 		float panSpeed = 0.4f;
 		
-		float tempX = contestantsMob.lastContestantDeathPosition.x;
-		float tempY = gameCamera.position.y;
-		float tempZ = contestantsMob.lastContestantDeathPosition.z - 12;
-		Vector3 temp = new Vector3(tempX, tempY, tempZ);
+		float targetX = contestantsMob.lastContestantDeathPosition.x;
+		float targetY = gameCamera.position.y;
+		float targetZ = contestantsMob.lastContestantDeathPosition.z - 12;
+		Vector3 targetPos = new Vector3(targetX, targetY, targetZ);
 		
 		Vector3 camStart = gameCamera.position;
 		
@@ -412,11 +411,11 @@ public class s_ep2_tuteManager : MonoBehaviour
 		{
 			t += s_gen_time.delta * panSpeed;
 
-			Vector3 newPos = Vector3.Lerp(camStart, temp, t);
+			Vector3 newPos = Vector3.Lerp(camStart, targetPos, t);
 			gameCamera.position = Vector3.Lerp(gameCamera.position, newPos, t);
 			yield return null;
 		}
-		gameCamera.position = temp;
+		gameCamera.position = targetPos;
 		dave.gameObject.SetActiveRecursively(true);
 		dave.MoveDaveOnLeft(1.0f);
 		
@@ -476,12 +475,12 @@ public class s_ep2_tuteManager : MonoBehaviour
 	void LoadEpSelect()
 	{
 		DontDestroyOnLoad(this);
-		Application.LoadLevel(1);
+		Application.LoadLevel((int)LevelOrder.Game);
 	}
 	
 	void OnLevelWasLoaded(int lvl)
 	{
-		if(lvl == 1)
+		if(lvl == (int)LevelOrder.Game)
 		{
 			StartCoroutine(LookForMenuManager());
 		}

@@ -435,23 +435,23 @@ public class s_ep3_tuteManager : MonoBehaviour {
 		float t											= 0f;
 		float panSpeed									= 0.4f;
 		
-		float tempX										= contestants.lastContestantDeathPosition.x;
-		float tempY										= gameCamera.transform.position.y;
-		float tempZ										= contestants.lastContestantDeathPosition.z-12;
+		float targetX										= contestants.lastContestantDeathPosition.x;
+		float targetY										= gameCamera.transform.position.y;
+		float targetZ										= contestants.lastContestantDeathPosition.z-12;
 		
-		Vector3 temp									= new Vector3(tempX, tempY, tempZ);
+		Vector3 targetPos									= new Vector3(targetX, targetY, targetZ);
 		Vector3 camStart								= gameCamera.transform.position;
 		
 		while (t < 1) {
 			t += s_gen_time.delta * panSpeed;
 			
-			Vector3 newPos							= Vector3.Lerp(camStart, temp, t);
+			Vector3 newPos							= Vector3.Lerp(camStart, targetPos, t);
 			gameCamera.transform.position			= Vector3.Lerp(gameCamera.transform.position, newPos, t);
 			
 			yield return null;
 		}
 		
-		gameCamera.transform.position					= temp;
+		gameCamera.transform.position					= targetPos;
 		
 		// If the contestant died
 		// Zoom in on them
@@ -560,28 +560,28 @@ public class s_ep3_tuteManager : MonoBehaviour {
 		float t											= 0;
 		float panSpeed									= 0.4f;
 		
-		float tempX										= contestants.lastContestantDeathPosition.x;
-		float tempY										= gameCamera.transform.position.y;
-		float tempZ										= contestants.lastContestantDeathPosition.z-12;
+		float targetX										= contestants.lastContestantDeathPosition.x;
+		float targetY										= gameCamera.transform.position.y;
+		float targetZ										= contestants.lastContestantDeathPosition.z-12;
 		
 		if (mobControl.mob.Count > 0) {
-			tempX										= mobControl.mob[0].transform.position.x;
-			tempZ										= mobControl.mob[0].transform.position.z-12;
+			targetX										= mobControl.mob[0].transform.position.x;
+			targetZ										= mobControl.mob[0].transform.position.z-12;
 		}
 		
-		Vector3 temp									= new Vector3(tempX, tempY, tempZ);
+		Vector3 targetPos									= new Vector3(targetX, targetY, targetZ);
 		Vector3 camStart								= gameCamera.transform.position;
 		
 		while (t < 1) {
 			t += s_gen_time.delta * panSpeed;
 			
-			Vector3 newPos								= Vector3.Lerp(camStart, temp, t);
+			Vector3 newPos								= Vector3.Lerp(camStart, targetPos, t);
 			gameCamera.transform.position				= Vector3.Lerp(gameCamera.transform.position, newPos, t);
 			
 			yield return null;
 		}
 		
-		gameCamera.transform.position					= temp;
+		gameCamera.transform.position					= targetPos;
 		
 		Time.timeScale									= 0;
 		
@@ -632,12 +632,12 @@ public class s_ep3_tuteManager : MonoBehaviour {
 	// -------------------------------
 	void LoadEpSelect() {
 		DontDestroyOnLoad(this);
-		Application.LoadLevel(1);
+		Application.LoadLevel((int)LevelOrder.Game);
 	}
 
 	// -------------------------------
 	void OnLevelWasLoaded(int lvl) {
-		if (lvl == 1) {
+		if (lvl == (int)LevelOrder.Game) {
 			StartCoroutine(LookForMenuManager());
 		}
 	}

@@ -138,8 +138,7 @@ public class s_ep4_tuteManager : MonoBehaviour
             float x = contestants.position.x;
             float y = gameCamera.position.y;
             float z = contestants.position.z - 6;
-            Vector3 pos = new Vector3(x, y, z);
-            gameCamera.position = pos;
+            gameCamera.position = new Vector3(x, y, z);
         }
 
         if (gate != null)
@@ -388,10 +387,10 @@ public class s_ep4_tuteManager : MonoBehaviour
 
         float t = 0;
         float panSpeed = 0.4f;
-        float tempX = contestantMob.lastContestantDeathPosition.x;
-        float tempY = gameCamera.position.y;
-        float tempZ = contestantMob.lastContestantDeathPosition.z - 12;
-        Vector3 temp = new Vector3(tempX, tempY, tempZ);
+        float targetX = contestantMob.lastContestantDeathPosition.x;
+        float targetY = gameCamera.position.y;
+        float targetZ = contestantMob.lastContestantDeathPosition.z - 12;
+        Vector3 targetPos = new Vector3(targetX, targetY, targetZ);
 
         // Cache the starting position of the Main Camera
         Vector3 camStart = gameCamera.position;
@@ -402,7 +401,7 @@ public class s_ep4_tuteManager : MonoBehaviour
 
             Vector3 newPos = Vector3.Lerp(
                 camStart,
-                temp,
+                targetPos,
                 t);
 
             gameCamera.position = Vector3.Lerp(
@@ -414,7 +413,7 @@ public class s_ep4_tuteManager : MonoBehaviour
         }
         #endregion
 
-        gameCamera.position = temp;
+        gameCamera.position = targetPos;
         dave.gameObject.SetActiveRecursively(true);
         dave.SetDaveFacing(false);
         dave.SetSpeechFacing(false);
@@ -482,7 +481,7 @@ public class s_ep4_tuteManager : MonoBehaviour
 
         fadeToBlackLayer.active = true;
 
-        Color materialAlpha = fadeToBlackLayer.gameObject.renderer.material.color;
+        Color materialColor = fadeToBlackLayer.gameObject.renderer.material.color;
 
         float t = 0;
         float fadeSpeed = 1.0f;
@@ -491,10 +490,8 @@ public class s_ep4_tuteManager : MonoBehaviour
         {
             t += s_gen_time.delta * fadeSpeed;
 
-            float newAlphaValue = Mathf.Lerp(0, 1, t);
-
-            materialAlpha.a = newAlphaValue;
-            fadeToBlackLayer.gameObject.renderer.material.color = materialAlpha;
+            materialColor.a = Mathf.Lerp(0, 1, t);
+            fadeToBlackLayer.gameObject.renderer.material.color = materialColor;
 
             yield return null;
         }
@@ -537,19 +534,19 @@ public class s_ep4_tuteManager : MonoBehaviour
 
         float t = 0;
         float panSpeed = 0.4f;
-        float tempX = contestantMob.lastContestantDeathPosition.x;
-        float tempY = gameCamera.position.y;
-        float tempZ = contestantMob.lastContestantDeathPosition.z - 12;
+        float targetX = contestantMob.lastContestantDeathPosition.x;
+        float targetY = gameCamera.position.y;
+        float targetZ = contestantMob.lastContestantDeathPosition.z - 12;
 
         // get the last contestant alive
         if(mobControl.mob.Count > 0)
         {
-            tempX = mobControl.mob[0].transform.position.x;
+            targetX = mobControl.mob[0].transform.position.x;
 
-            tempZ = mobControl.mob[0].transform.position.z - 12;
+            targetZ = mobControl.mob[0].transform.position.z - 12;
         }
 
-        Vector3 temp = new Vector3(tempX, tempY, tempZ);
+        Vector3 targetPos = new Vector3(targetX, targetY, targetZ);
 
         // Cache the starting position of the Main Camera
         Vector3 camStart = gameCamera.position;
@@ -560,7 +557,7 @@ public class s_ep4_tuteManager : MonoBehaviour
 
             Vector3 newPos = Vector3.Lerp(
                 camStart,
-                temp,
+                targetPos,
                 t);
 
             gameCamera.position = Vector3.Lerp(
@@ -572,7 +569,7 @@ public class s_ep4_tuteManager : MonoBehaviour
         }
         #endregion
 
-        gameCamera.position = temp;
+        gameCamera.position = targetPos;
 
         Time.timeScale = 0.0f;
 
@@ -633,12 +630,12 @@ public class s_ep4_tuteManager : MonoBehaviour
     void LoadEpSelect()
     {
         DontDestroyOnLoad(this);
-        Application.LoadLevel(1);
+        Application.LoadLevel((int)LevelOrder.Game);
     }
 
     void OnLevelWasLoaded(int lvl)
     {
-        if (lvl == 1)
+        if (lvl == (int)LevelOrder.Game)
         {
             StartCoroutine(LookForMenuManager());
         }

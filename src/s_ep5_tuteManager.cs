@@ -168,22 +168,22 @@ public class s_ep5_tuteManager : MonoBehaviour
         float t = 0.0f;
         float panSpeed = 0.4f;
 
-        float tempX = contestantMob.lastContestantDeathPosition.x;
-        float tempY = gameCamera.position.y;
-        float tempZ = contestantMob.lastContestantDeathPosition.z - 12.0f;
+        float targetX = contestantMob.lastContestantDeathPosition.x;
+        float targetY = gameCamera.position.y;
+        float targetZ = contestantMob.lastContestantDeathPosition.z - 12.0f;
 
-        Vector3 temp = new Vector3(tempX, tempY, tempZ);
+        Vector3 targetPos = new Vector3(targetX, targetY, targetZ);
         Vector3 camStart = gameCamera.position;
 
         while (t < 1.0f)
         {
 
             t += s_gen_time.delta * panSpeed;
-            Vector3 newPos = Vector3.Lerp(camStart, temp, t);
+            Vector3 newPos = Vector3.Lerp(camStart, targetPos, t);
             gameCamera.position = Vector3.Lerp(gameCamera.position, newPos, t);
             yield return null;
         }
-        gameCamera.position = temp;
+        gameCamera.position = targetPos;
 
         dave.gameObject.SetActiveRecursively(true);
         dave.SetDaveFacing(false);
@@ -238,7 +238,7 @@ public class s_ep5_tuteManager : MonoBehaviour
 
         fadeToBlackLayer.active = true;
 
-        Color materialAlpha = fadeToBlackLayer.gameObject.renderer.material.color;
+        Color materialColor = fadeToBlackLayer.gameObject.renderer.material.color;
 
         float t = 0.0f;
         float fadeSpeed = 1.0f;
@@ -246,10 +246,8 @@ public class s_ep5_tuteManager : MonoBehaviour
         while (t < 1.0f)
         {
             t += s_gen_time.delta * fadeSpeed;
-            float newAlphaValue = Mathf.Lerp(0.0f, 1.0f, t);
-
-            materialAlpha.a = newAlphaValue;
-            fadeToBlackLayer.gameObject.renderer.material.color = materialAlpha;
+            materialColor.a = Mathf.Lerp(0.0f, 1.0f, t);
+            fadeToBlackLayer.gameObject.renderer.material.color = materialColor;
             yield return null;
         }
 
@@ -286,28 +284,28 @@ public class s_ep5_tuteManager : MonoBehaviour
         float t = 0.0f;
         float panSpeed = 0.4f;
 
-        float tempX = contestantMob.lastContestantDeathPosition.x;
-        float tempY = gameCamera.position.y;
-        float tempZ = contestantMob.lastContestantDeathPosition.z - 12.0f;
+        float targetX = contestantMob.lastContestantDeathPosition.x;
+        float targetY = gameCamera.position.y;
+        float targetZ = contestantMob.lastContestantDeathPosition.z - 12.0f;
 
         if (mobControl.mob.Count > 0)
         {
-            tempX = mobControl.mob[0].transform.position.x;
-            tempZ = mobControl.mob[0].transform.position.z - 12.0f;
+            targetX = mobControl.mob[0].transform.position.x;
+            targetZ = mobControl.mob[0].transform.position.z - 12.0f;
         }
 
-        Vector3 temp = new Vector3(tempX, tempY, tempZ);
+        Vector3 targetPos = new Vector3(targetX, targetY, targetZ);
         Vector3 camStart = gameCamera.position;
 
         while (t < 1.0f)
         {
 
             t += s_gen_time.delta * panSpeed;
-            Vector3 newPos = Vector3.Lerp(camStart, temp, t);
+            Vector3 newPos = Vector3.Lerp(camStart, targetPos, t);
             gameCamera.position = Vector3.Lerp(gameCamera.position, newPos, t);
             yield return null;
         }
-        gameCamera.position = temp;
+        gameCamera.position = targetPos;
 
         Time.timeScale = 0.0f;
 
@@ -358,12 +356,12 @@ public class s_ep5_tuteManager : MonoBehaviour
     void LoadEpSelect()
     {
         GameObject.DontDestroyOnLoad(this);
-        Application.LoadLevel(1);
+        Application.LoadLevel((int)LevelOrder.Game);
     }
 
     void OnLevelWasLoaded(int lvl)
     {
-        if (lvl == 1)
+        if (lvl == (int)LevelOrder.Game)
         {
             StartCoroutine(LookForMenuManager());
         }

@@ -88,13 +88,11 @@ public class s_ep6_tuteManager : MonoBehaviour {
 		}
 		
 		if(isFocusContestants == true) {
-			float tempX = contestants.position.x;
-			float tempY = gameCamera.position.y;
-			float tempZ = contestants.position.z - 6f;
+			float x = contestants.position.x;
+			float y = gameCamera.position.y;
+			float z = contestants.position.z - 6f;
 			
-			Vector3 temp = new Vector3(tempX, tempY, tempZ);
-			
-			gameCamera.position = temp;
+			gameCamera.position = new Vector3(x, y, z);
 		}
 		
 		if(gate != null) {
@@ -339,21 +337,21 @@ public class s_ep6_tuteManager : MonoBehaviour {
 		float t = 0.0f;
 		float panSpeed = 0.4f;
 		
-		float tempX = contestantMob.lastContestantDeathPosition.x;
-		float tempY = gameCamera.position.y;
-		float tempZ = contestantMob.lastContestantDeathPosition.z - 12;
+		float targetX = contestantMob.lastContestantDeathPosition.x;
+		float targetY = gameCamera.position.y;
+		float targetZ = contestantMob.lastContestantDeathPosition.z - 12;
 		
-		Vector3 temp = new Vector3(tempX, tempY, tempZ);
+		Vector3 targetPos = new Vector3(targetX, targetY, targetZ);
 		Vector3 camStart = gameCamera.position;
 		
 		while(t < 1.0f) {
 			t += s_gen_time.delta * panSpeed;
-			Vector3 newPos = Vector3.Lerp(camStart, temp, t);
+			Vector3 newPos = Vector3.Lerp(camStart, targetPos, t);
 			gameCamera.position = Vector3.Lerp(gameCamera.position, newPos, t);
 			yield return null;
 		}
 		
-		gameCamera.position = temp;
+		gameCamera.position = targetPos;
 		
 		dave.gameObject.SetActiveRecursively(true);
 		dave.SetDaveFacing(false);
@@ -406,7 +404,7 @@ public class s_ep6_tuteManager : MonoBehaviour {
 		
 		fadeToBlackLayer.active = true;
 		
-		Color materialAlpha = fadeToBlackLayer.gameObject.renderer.material.color;
+		Color materialColor = fadeToBlackLayer.gameObject.renderer.material.color;
 		
 		float t = 0.0f;
 		float fadeSpeed = 1.0f;
@@ -414,10 +412,8 @@ public class s_ep6_tuteManager : MonoBehaviour {
 		while(t < 1.0f) {
 			t += s_gen_time.delta * fadeSpeed;
 			
-			float newAlphaValue = Mathf.Lerp(0.0f, 1.0f, t);
-			
-			materialAlpha.a = newAlphaValue;
-			fadeToBlackLayer.gameObject.renderer.material.color = materialAlpha;
+			materialColor.a = Mathf.Lerp(0.0f, 1.0f, t);
+			fadeToBlackLayer.gameObject.renderer.material.color = materialColor;
 			yield return null;
 		}
 		
@@ -454,27 +450,27 @@ public class s_ep6_tuteManager : MonoBehaviour {
 		float t = 0.0f;
 		float panSpeed = 0.4f;
 		
-		float tempX = contestantMob.lastContestantDeathPosition.x;
-		float tempY = gameCamera.position.y;
-		float tempZ = contestantMob.lastContestantDeathPosition.z - 12;
+		float targetX = contestantMob.lastContestantDeathPosition.x;
+		float targetY = gameCamera.position.y;
+		float targetZ = contestantMob.lastContestantDeathPosition.z - 12;
 		
 		
 		if(mobControl.mob.Count > 0) {
-		 tempX = mobControl.mob[0].transform.position.x;
-		 tempZ = mobControl.mob[0].transform.position.z - 12;
+		 targetX = mobControl.mob[0].transform.position.x;
+		 targetZ = mobControl.mob[0].transform.position.z - 12;
 		}
 		
-		Vector3 temp = new Vector3(tempX, tempY, tempZ);
+		Vector3 targetPos = new Vector3(targetX, targetY, targetZ);
 		Vector3 camStart = gameCamera.position;
 		
 		while(t < 1.0f) {
 			t += s_gen_time.delta * panSpeed;
-			Vector3 newPos = Vector3.Lerp(camStart, temp, t);
+			Vector3 newPos = Vector3.Lerp(camStart, targetPos, t);
 			gameCamera.position = Vector3.Lerp(gameCamera.position, newPos, t);
 			yield return null;
 		}
 		
-		gameCamera.position = temp;
+		gameCamera.position = targetPos;
 		
 		Time.timeScale = 0.0f;
 		
@@ -521,12 +517,12 @@ public class s_ep6_tuteManager : MonoBehaviour {
 	
 	void LoadEpSelect() {
 		DontDestroyOnLoad(this);
-		Application.LoadLevel(1);
+		Application.LoadLevel((int)LevelOrder.Game);
 	}
 	
 	//start ep select
 	void OnLevelWasLoaded (int lvl) {
-		if(lvl == 1) {
+		if(lvl == (int)LevelOrder.Game) {
 			StartCoroutine(LookForMenuManager());
 		}
 	}

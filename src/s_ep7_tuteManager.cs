@@ -109,23 +109,23 @@ public class s_ep7_tuteManager : MonoBehaviour
         float panSpeed = 0.4f;
 
 
-        float tempX = contestantMob.lastContestantDeathPosition.x;
-        float tempY = gameCamera.position.y;
-        float tempZ = contestantMob.lastContestantDeathPosition.z - 12;
+        float targetX = contestantMob.lastContestantDeathPosition.x;
+        float targetY = gameCamera.position.y;
+        float targetZ = contestantMob.lastContestantDeathPosition.z - 12;
 
-        Vector3 temp = new Vector3(tempX, tempY, tempZ);
+        Vector3 targetPos = new Vector3(targetX, targetY, targetZ);
         Vector3 camStart = gameCamera.position;
 
         while (t < 1f)
         {
             t += s_gen_time.delta * panSpeed;
 
-            Vector3 newPos = Vector3.Lerp(camStart, temp, t);
+            Vector3 newPos = Vector3.Lerp(camStart, targetPos, t);
             gameCamera.position = Vector3.Lerp(gameCamera.position, newPos, t);
 
             yield return null;
         }
-        gameCamera.position = temp;
+        gameCamera.position = targetPos;
 
         //Dave
         dave.gameObject.SetActiveRecursively(true);
@@ -184,7 +184,7 @@ public class s_ep7_tuteManager : MonoBehaviour
         Time.timeScale = 1f;
         fadeToBlackLayer.active = true;
 
-        Color materialAlpha = fadeToBlackLayer.gameObject.renderer.material.color;
+        Color materialColor = fadeToBlackLayer.gameObject.renderer.material.color;
 
 
         float t = 0f;
@@ -194,10 +194,9 @@ public class s_ep7_tuteManager : MonoBehaviour
         {
             t += s_gen_time.delta * fadeSpeed;
 
-            float newAlphaValue = Mathf.Lerp(0f, 1f, t);
-            materialAlpha.a = newAlphaValue;
+            materialColor.a = Mathf.Lerp(0f, 1f, t);
 
-            fadeToBlackLayer.gameObject.renderer.material.color = materialAlpha;
+            fadeToBlackLayer.gameObject.renderer.material.color = materialColor;
 
             yield return null;
         }
@@ -236,33 +235,33 @@ public class s_ep7_tuteManager : MonoBehaviour
         float t = 0f;
         float panSpeed = 0.4f;
 
-        float tempX = contestantMob.lastContestantDeathPosition.x;
-        float tempY = gameCamera.position.y;
-        float tempZ = contestantMob.lastContestantDeathPosition.z - 12;
+        float targetX = contestantMob.lastContestantDeathPosition.x;
+        float targetY = gameCamera.position.y;
+        float targetZ = contestantMob.lastContestantDeathPosition.z - 12;
 
 
 
         //Use surviving contestant if has one
         if (mobControl.mob.Count > 0)
         {
-            tempX = mobControl.mob[0].transform.position.x;
-            tempZ = mobControl.mob[0].transform.position.z - 12;
+            targetX = mobControl.mob[0].transform.position.x;
+            targetZ = mobControl.mob[0].transform.position.z - 12;
         }
 
 
-        Vector3 temp = new Vector3(tempX, tempY, tempZ);
+        Vector3 targetPos = new Vector3(targetX, targetY, targetZ);
         Vector3 camStart = gameCamera.position;
 
         while (t < 1f)
         {
             t += s_gen_time.delta * panSpeed;
 
-            Vector3 newPos = Vector3.Lerp(camStart, temp, t);
+            Vector3 newPos = Vector3.Lerp(camStart, targetPos, t);
             gameCamera.position = Vector3.Lerp(gameCamera.position, newPos, t);
 
             yield return null;
         }
-        gameCamera.position = temp;
+        gameCamera.position = targetPos;
 
         Time.timeScale = 0f;
 
@@ -314,12 +313,12 @@ public class s_ep7_tuteManager : MonoBehaviour
     void LoadEpSelect()
     {
         DontDestroyOnLoad(this);
-        Application.LoadLevel(1);
+        Application.LoadLevel((int)LevelOrder.Game);
 
     }
     void OnLevelWasLoaded(int lvl)
     {
-        if (lvl == 1)
+        if (lvl == (int)LevelOrder.Game)
         {
             StartCoroutine(LookForMenuManager());
         }
