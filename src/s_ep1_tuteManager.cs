@@ -539,7 +539,7 @@ public class s_ep1_tuteManager : MonoBehaviour {
 	IEnumerator EndEpisode()
 	{
 		fadeToBlackLayer.active = true;
-		Color materialAlpha = fadeToBlackLayer.gameObject.renderer.material.color;
+		Color materialColor = fadeToBlackLayer.gameObject.renderer.material.color;
 		
 		float t = 0f;
 		float fadeSpeed = 1f;
@@ -547,9 +547,8 @@ public class s_ep1_tuteManager : MonoBehaviour {
 		while(t < 1f)
 		{
 			t += s_gen_time.delta * fadeSpeed;
-			float newAlphaValue = Mathf.Lerp(0f, 1f, t);
-			materialAlpha.a = newAlphaValue;
-			fadeToBlackLayer.gameObject.renderer.material.color = materialAlpha;
+			materialColor.a = Mathf.Lerp(0f, 1f, t);
+			fadeToBlackLayer.gameObject.renderer.material.color = materialColor;
 			fadeToBlackLayer.active = true;
 			yield return null;
 		}

@@ -90,11 +90,11 @@ public class s_ep2_tuteManager : MonoBehaviour
 		
 		if (isFocusContestants)
 		{
-			float targetX = contestants.position.x;
-			float targetY = gameCamera.position.y;
-			float targetZ = contestants.position.z - 6;
+			float x = contestants.position.x;
+			float y = gameCamera.position.y;
+			float z = contestants.position.z - 6;
 			
-			gameCamera.position = new Vector3(targetX, targetY, targetZ);
+			gameCamera.position = new Vector3(x, y, z);
 		}
 	}
 	
@@ -451,7 +451,7 @@ public class s_ep2_tuteManager : MonoBehaviour
 	IEnumerator EndEpisode()
 	{
 		fadeToBlackLayer.active = true;
-		Color materialAlpha = fadeToBlackLayer.gameObject.renderer.material.color;
+		Color materialColor = fadeToBlackLayer.gameObject.renderer.material.color;
 		
 		float t = 0;
 		float fadeSpeed = 1f;
@@ -460,9 +460,8 @@ public class s_ep2_tuteManager : MonoBehaviour
 		while(t < 1)
 		{
 			t += s_gen_time.delta * fadeSpeed;
-			float newAlphaValue = Mathf.Lerp (0, 1, t);
-			materialAlpha.a = newAlphaValue;
-			fadeToBlackLayer.gameObject.renderer.material.color = materialAlpha;
+			materialColor.a = Mathf.Lerp (0, 1, t);
+			fadeToBlackLayer.gameObject.renderer.material.color = materialColor;
 			
 			yield return null;
 		}

@@ -510,15 +510,14 @@ public class s_ep3_tuteManager : MonoBehaviour {
 	IEnumerator EndEpisode() {
 		Time.timeScale									= 1f;
 		fadeToBlackLayer.active 						= true;
-		Color materialAlpha 							= fadeToBlackLayer.gameObject.renderer.material.color;
+		Color materialColor 							= fadeToBlackLayer.gameObject.renderer.material.color;
 		float t											= 0f;
 		float fadeSpeed									= 1.0f;
 
 		while (t < 1) {
 			t += s_gen_time.delta * fadeSpeed;			
-			float newAlphaValue 						= Mathf.Lerp(0f, 1f, t);
-			materialAlpha.a 							= newAlphaValue;
-			fadeToBlackLayer.gameObject.renderer.material.color = materialAlpha;
+			materialColor.a 							= Mathf.Lerp(0f, 1f, t);
+			fadeToBlackLayer.gameObject.renderer.material.color = materialColor;
 			fadeToBlackLayer.active 					= true;
 			
 			yield return null;
